@@ -1,0 +1,21 @@
+public enum Bonus
+{
+	Stat1,
+	Stat2,
+	Stat3,
+	Stat4,
+	Defense3,
+	Defense4,
+	Defense5,
+	Levelexp,
+	Skillexp,
+	Selfheal,
+	Secondstep,
+	Stability,
+	Thirstofblood,
+	Saper,
+	Mclaud,
+	Strongnut,
+	Tuz,
+	Hide
+}

@@ -1,0 +1,10 @@
+public struct BotLib
+{
+	public string Name;
+
+	public Sex Sex;
+
+	public string DieMessage;
+
+	public Skill WeaponLike;
+}

@@ -1,0 +1,6 @@
+public struct BotMsg
+{
+	public string Msg;
+
+	public byte Sex;
+}

@@ -1,0 +1,5 @@
+public enum Button
+{
+	Ok,
+	Cancel
+}

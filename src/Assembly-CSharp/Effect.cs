@@ -1,0 +1,6 @@
+public enum Effect
+{
+	None,
+	Hide,
+	Light
+}

@@ -1,0 +1,8 @@
+public struct GrenadeEffect
+{
+	public Effect Effect;
+
+	public int Eff;
+
+	public int EffDec;
+}

@@ -1,0 +1,5 @@
+public enum Hand
+{
+	Right,
+	Left
+}

@@ -1,0 +1,7 @@
+public enum Hit
+{
+	Head,
+	Body,
+	Legs,
+	Crit
+}

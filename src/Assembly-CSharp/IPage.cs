@@ -1,0 +1,4 @@
+public interface IPage
+{
+	void Draw();
+}

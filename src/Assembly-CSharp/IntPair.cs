@@ -1,0 +1,6 @@
+public struct IntPair
+{
+	public int Key;
+
+	public int Value;
+}

@@ -1,0 +1,12 @@
+public enum It
+{
+	Item,
+	Weapon,
+	Grenade,
+	Launcher,
+	PartOfSet,
+	Medic,
+	ArmourHead,
+	ArmourBody,
+	ArmourLegs
+}

@@ -1,0 +1,8 @@
+using System.Collections;
+
+public struct MessageResult
+{
+	public Button Button;
+
+	public Hashtable Data;
+}

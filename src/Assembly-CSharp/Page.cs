@@ -1,0 +1,11 @@
+public enum Page
+{
+	Login,
+	Main,
+	Shop,
+	Help,
+	Inventory,
+	NewBattle,
+	Battle,
+	Map
+}

@@ -1,0 +1,4 @@
+public struct PocLib
+{
+	public string Name;
+}

@@ -1,0 +1,9 @@
+public enum Skill
+{
+	Pistol,
+	Bomb,
+	Auto,
+	Heavy,
+	Shotgun = 4,
+	Sniper
+}

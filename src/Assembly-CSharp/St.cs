@@ -1,0 +1,11 @@
+public enum St
+{
+	Base,
+	OneShootPistol,
+	StandartPistol,
+	StandartBomb,
+	StandartAuto,
+	StandartHeavy,
+	StandartShotgun,
+	StandartSniper
+}

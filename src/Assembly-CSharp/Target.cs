@@ -1,0 +1,6 @@
+public struct Target
+{
+	public int Idx;
+
+	public string Description;
+}

@@ -1,0 +1,6 @@
+public struct UsedGrenade
+{
+	public string Name;
+
+	public Effect Effect;
+}

@@ -1,0 +1,103 @@
+using UnityEngine;
+using System;
+using System.Reflection;
+using System.Collections.Generic;
+
+namespace XGUI.Helpers {
+	public static class Extentions {
+		public static Vector2 GetVector2 (this Rect r) {
+			return new Vector2 (r.x, r.y);
+		}
+
+		public static void SetX (this Transform transform, float x) {
+			Vector3 tr = transform.position;
+			tr.x = x; 
+			transform.position = tr;
+		}
+
+		public static void SetY(this Transform transform, float y) {
+			Vector3 tr = transform.position;
+			tr.y = y;
+			transform.position = tr;
+		}
+
+		public static void SetZ(this Transform transform, float z) {
+			Vector3 tr = transform.position;
+			tr.z = z;
+			transform.position = tr;
+		}
+
+		public static object[] FindField (Type fieldType, string fieldName, object targetObject, List<Type> alreadySearched = null) {
+			if (targetObject == null) {
+				return null;
+			}
+			if (alreadySearched == null) {
+				alreadySearched = new List<Type> ();
+			}
+			foreach (var z in targetObject.GetType().GetFields()) {
+				if (z.Name == fieldName && z.FieldType == fieldType) {
+					return new object[]{z, z.GetValue(targetObject)};
+				}
+				object obj = z.GetValue (targetObject);
+				if (z.FieldType.IsClass && alreadySearched.Contains(z.FieldType) == false) {
+					alreadySearched.Add (z.FieldType);
+					object[] res = FindField (fieldType, fieldName, obj, alreadySearched);
+					if (res != null) {
+						return res;
+					}
+				}
+			}
+			return null;
+		}
+
+		public static bool Intersect (this Rect rect, Rect otherRect) {
+			if (rect.yMax < otherRect.yMin)
+				return false;
+			if (rect.yMin > otherRect.yMax)
+				return false;
+			if (rect.xMax < otherRect.xMin)
+				return false;
+			if (rect.xMin > otherRect.xMax)
+				return false;
+			return true;
+		}
+
+		public static Rect CalculateXGUILayouts (this Rect pos, XGUIContainerEnums.LayoutAnchor layoutAnchor, Rect ownerRect) {
+			switch (layoutAnchor) {
+			case XGUIContainerEnums.LayoutAnchor.TopLeft:
+				break;	
+			case XGUIContainerEnums.LayoutAnchor.None:
+				break;
+			case XGUIContainerEnums.LayoutAnchor.TopCenter:
+				pos.x = ownerRect.width * 0.5f - pos.width * 0.5f + pos.x;
+				break;		
+			case XGUIContainerEnums.LayoutAnchor.TopRight:
+				pos.x = ownerRect.width - pos.width + pos.x;
+				break;
+			case XGUIContainerEnums.LayoutAnchor.MiddleLeft:
+				pos.y = ownerRect.height * 0.5f - pos.height * 0.5f + pos.y;
+				break;
+			case XGUIContainerEnums.LayoutAnchor.MiddleCenter:
+				pos.x = ownerRect.width * 0.5f - pos.width * 0.5f + pos.x;
+				pos.y = ownerRect.height * 0.5f - pos.height * 0.5f + pos.y;
+				break;
+			case XGUIContainerEnums.LayoutAnchor.MiddleRight:
+				pos.x = ownerRect.width - pos.width + pos.x;
+				pos.y = ownerRect.height * 0.5f - pos.height * 0.5f + pos.y;
+				break;
+			case XGUIContainerEnums.LayoutAnchor.BottomLeft:
+				pos.y = ownerRect.height - pos.height + pos.y;
+				break;
+			case XGUIContainerEnums.LayoutAnchor.BottomCenter:
+				pos.x = ownerRect.width * 0.5f - pos.width * 0.5f + pos.x;
+				pos.y = ownerRect.height - pos.height + pos.y;
+				break;
+			case XGUIContainerEnums.LayoutAnchor.BottomRight:
+				pos.y = ownerRect.height - pos.height + pos.y;
+				pos.x = ownerRect.width - pos.width + pos.x;
+				break;
+			}
+			return pos;
+		}
+	}
+}
