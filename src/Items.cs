@@ -196,13 +196,13 @@ public sealed class Items
 			}
 			return false;
 		case 12:
-			if (item.Slots.Contains(Slot.Back))
+			if (item.Slots != null && item.Slots.Contains(Slot.Back))
 			{
 				return true;
 			}
 			return false;
 		case 13:
-			if (item.Slots.Contains(Slot.Eyes))
+			if (item.Slots != null && item.Slots.Contains(Slot.Eyes))
 			{
 				return true;
 			}

@@ -1,5 +1,6 @@
 public enum BattleType
 {
 	Standard,
-	Special
+	Special,
+	Random
 }

@@ -7,5 +7,6 @@ public enum St
 	StandartAuto,
 	StandartHeavy,
 	StandartShotgun,
-	StandartSniper
+	StandartSniper,
+	None
 }

@@ -7,10 +7,7 @@ public class Character
     {
         Description = string.Empty;
         Avatar = string.Empty;
-        DieMessage = string.Empty;
         Health[0] = 9999;
-        Ups = 0;
-        Sex = Sex.Male;
 
         for (int i = 0; i < 3; i++)
             Levels[i] = 0;

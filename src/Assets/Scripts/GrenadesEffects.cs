@@ -52,6 +52,7 @@ public sealed class GrenadesEffects
                 else
                 {
                     effect.Eff -= effect.EffDec;
+                    _effects[team][i] = effect;
                     Add(team, effect.Effect, -effect.EffDec);                    
                 }         
             }

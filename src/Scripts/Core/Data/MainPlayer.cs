@@ -159,7 +159,7 @@ public sealed class MainPlayer : Character
             }
         }
         var slot = 12;
-        for(int i = 0; i < 12; i++)
+        for(int i = 0; i < Inventory[id].Get().Slots.Length; i++)
         {
             var index = (int)Inventory[id].Get().Slots[i];
             if(Inventory[id].Get().Slots[i] != Slot.None && Slots[index] == null)

@@ -745,6 +745,7 @@ public sealed class Battle
 								Teams[i].Players.Add(GenerateBot(string.Empty, Skill.Heavy, Controller.User.Levels[0]));
 							}
 					}
+				Teams[i].Size = Teams[i].Players.Count;
 			}
 	}
 	#endregion
