@@ -1,9 +1,59 @@
 // A stand-in for the Unity engine, written for this project: the base of engine objects, assets and yields.
+using System;
+using UnityEngine.Host;
+
 namespace UnityEngine
 {
+    [Flags]
+    public enum HideFlags
+    {
+        None = 0,
+        HideInHierarchy = 1,
+        HideInInspector = 2,
+        DontSave = 4,
+        NotEditable = 8,
+        HideAndDontSave = 13
+    }
+
     public class Object
     {
+        internal bool Destroyed;
+
         public string name { get; set; }
+        public HideFlags hideFlags { get; set; }
+
+        // A destroyed object, like a missing one, counts as false.
+        public static implicit operator bool(Object o)
+        {
+            return !ReferenceEquals(o, null) && !o.Destroyed;
+        }
+
+        // Destroyed at the end of the frame.
+        public static void Destroy(Object obj)
+        {
+            if (obj) Engine.DestroyLater(obj);
+        }
+
+        public static void DestroyImmediate(Object obj)
+        {
+            if (obj) Engine.DestroyNow(obj);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
+            if (go != null) go.KeepOnLoad = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return (T)FindObjectOfType(typeof(T));
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            return Engine.Find(type);
+        }
     }
 
     public class YieldInstruction
@@ -20,6 +70,10 @@ namespace UnityEngine
         }
     }
 
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
     public static class Resources
     {
         // No assets are loaded here, so there is nothing to unload.
@@ -28,18 +82,50 @@ namespace UnityEngine
         }
     }
 
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5
+    }
+
+    public enum ScaleMode
+    {
+        StretchToFill,
+        ScaleAndCrop,
+        ScaleToFit
+    }
+
     public class Texture : Object
     {
         public int width { get; protected set; }
         public int height { get; protected set; }
     }
 
+    // Blank unless its pixels are set; nothing is drawn from them.
     public class Texture2D : Texture
     {
+        private Color[] _pixels;
+
         public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
+            _pixels = new Color[width * height];
+        }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height)
+        {
+        }
+
+        public void SetPixels(Color[] colors)
+        {
+            _pixels = (Color[])colors.Clone();
+        }
+
+        public void Apply()
+        {
         }
     }
 }

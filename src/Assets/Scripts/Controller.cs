@@ -12,6 +12,7 @@ public static class Controller
 
     public static void Load()
     {
+        User = new MainPlayer();
     }
 
     public static void Load(string name, bool sex, string dieMessage)

@@ -68,7 +68,15 @@ public static class Message
         
         GUILayout.BeginHorizontal(LayoutOptions.None);
         GUILayout.FlexibleSpace();
-        foreach(Button t in data.Buttons)
+        for(var i = 0; data.ButtonNames != null && i < data.ButtonNames.Length; i++)
+        {
+            if(GUILayout.Button(data.ButtonNames[i], LayoutOptions.Width100))
+            {
+                if(data.Callback != null) data.Callback(new MessageResult {Button = (Button)i, Data = data.Data});
+                Use();
+            }
+        }
+        foreach(Button t in data.Buttons ?? new Button[0])
         {
             if(GUILayout.Button(t.ToString(), LayoutOptions.Width100))
             {

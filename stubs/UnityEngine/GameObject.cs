@@ -1,0 +1,174 @@
+// A stand-in for the Unity engine, written for this project: game objects, components and behaviours.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.Host;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> Components = new List<Component>();
+        internal bool KeepOnLoad;
+        private bool _active = true;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            tag = "Untagged";
+            Engine.Register(this);
+            AddComponent(typeof(Transform));
+            foreach (var type in components) AddComponent(type);
+        }
+
+        public string tag { get; set; }
+        public Transform transform { get { return GetComponent<Transform>(); } }
+        public GUIText guiText { get { return GetComponent<GUIText>(); } }
+        public bool activeSelf { get { return _active; } }
+        public bool activeInHierarchy { get { return _active; } }
+
+        public void SetActive(bool value)
+        {
+            if (_active == value) return;
+            _active = value;
+            foreach (var c in Components.ToArray())
+            {
+                var behaviour = c as Behaviour;
+                if (behaviour != null && behaviour.enabled) Engine.Send(c, value ? "OnEnable" : "OnDisable");
+            }
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type type)
+        {
+            var component = (Component)Activator.CreateInstance(type, true);
+            component.gameObject = this;
+            component.name = name;
+            Components.Add(component);
+            Engine.Added(component);
+            return component;
+        }
+
+        public T GetComponent<T>() where T : Component
+        {
+            return (T)GetComponent(typeof(T));
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in Components)
+                if (type.IsInstanceOfType(c) && !c.Destroyed) return c;
+            return null;
+        }
+    }
+
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+        public Transform transform { get { return gameObject.transform; } }
+        public GUIText guiText { get { return gameObject.guiText; } }
+        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+
+        public T GetComponent<T>() where T : Component
+        {
+            return gameObject.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return gameObject.GetComponent(type);
+        }
+    }
+
+    public class Transform : Component
+    {
+        public Vector3 position { get; set; }
+    }
+
+    public class Behaviour : Component
+    {
+        private bool _enabled = true;
+
+        public bool enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                if (_enabled == value) return;
+                _enabled = value;
+                if (gameObject.activeInHierarchy && Engine.Awakened(this)) Engine.Send(this, value ? "OnEnable" : "OnDisable");
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy && !Destroyed; } }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour Owner;
+        internal readonly IEnumerator Routine;
+        internal readonly string MethodName;
+        internal object Waiting;
+        internal float WakeTime;
+        internal int SteppedFrame;
+        internal bool Finished;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            Owner = owner;
+            Routine = routine;
+            MethodName = methodName;
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public bool useGUILayout { get; set; }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return Engine.StartCoroutine(this, routine, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            return StartCoroutine(methodName, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var method = Engine.FindMessage(GetType(), methodName, value == null ? 0 : 1);
+            var routine = (IEnumerator)method.Invoke(this, value == null ? new object[0] : new[] { value });
+            return Engine.StartCoroutine(this, routine, methodName);
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Engine.StopCoroutines(this, c => c.MethodName == methodName);
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            Engine.StopCoroutines(this, c => c.Routine == routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Engine.StopCoroutines(this, c => true);
+        }
+    }
+
+    public sealed class GUIText : Behaviour
+    {
+        public string text { get; set; }
+        public Vector2 pixelOffset { get; set; }
+    }
+}

@@ -1,0 +1,364 @@
+// A stand-in for the Unity engine, written for this project: the host's side, which plays Unity's part.
+// It keeps the scene list and the scene's objects, and runs the player loop on a simulated clock.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine.Host
+{
+    // What the player does in one frame, in GUI coordinates (top left origin).
+    public sealed class FrameInput
+    {
+        public EventType Mouse = EventType.Ignore;
+        public Vector2 Point;
+        public Vector2 Delta;
+        public TouchPhase? Touch;
+        public string Typed;
+    }
+
+    public static class Engine
+    {
+        private static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
+        internal static readonly List<string> SceneNames = new List<string>();
+        internal static readonly List<AsyncOperation> Loading = new List<AsyncOperation>();
+        internal static string PendingScene;
+        internal static string SceneName;
+        internal static int SceneIndex;
+
+        private static readonly List<GameObject> Objects = new List<GameObject>();
+        private static readonly HashSet<Component> Awake = new HashSet<Component>();
+        private static readonly List<Component> ToAwake = new List<Component>();
+        private static readonly HashSet<Component> Started = new HashSet<Component>();
+        private static readonly List<Coroutine> Coroutines = new List<Coroutine>();
+        private static readonly List<Object> ToDestroy = new List<Object>();
+        private static readonly Dictionary<string, MethodInfo> Messages = new Dictionary<string, MethodInfo>();
+        private static bool _building;
+        private static FrameInput _lastInput;
+        private static int _loadedFrame = -1;
+
+        // Exceptions thrown by the scripts: logged and passed over, as Unity does.
+        public static readonly List<string> Errors = new List<string>();
+
+        // What the player does, one entry a frame.
+        public static readonly Queue<FrameInput> Input = new Queue<FrameInput>();
+
+        public static void AddScene(string name, Action build)
+        {
+            if (!Scenes.ContainsKey(name)) SceneNames.Add(name);
+            Scenes[name] = build;
+        }
+
+        public static string Scene { get { return SceneName; } }
+
+        // Something is still to come: input or what the last input did, a level loading, or a level loaded and not yet drawn.
+        public static bool Busy
+        {
+            get { return PendingScene != null || Loading.Count > 0 || Input.Count > 0 || _lastInput != null || _loadedFrame >= Time.frameCount; }
+        }
+
+        // Starts afresh at the named scene.
+        public static void Start(string scene)
+        {
+            foreach (var go in Objects.ToArray()) DestroyNow(go);
+            Objects.Clear();
+            Coroutines.Clear();
+            Loading.Clear();
+            Input.Clear();
+            Errors.Clear();
+            Time.time = 0;
+            Time.frameCount = 0;
+            GUIUtility.hotControl = GUIUtility.keyboardControl = 0;
+            LoadScene(scene);
+        }
+
+        public static void RunFrame()
+        {
+            Time.frameCount++;
+            Time.time += Time.deltaTime;
+            var input = Input.Count > 0 ? Input.Dequeue() : null;
+            ApplyInput(input);
+
+            foreach (var b in Live<MonoBehaviour>())
+            {
+                if (Started.Contains(b)) continue;
+                Started.Add(b);
+                Send(b, "Start");
+            }
+            foreach (var b in Live<MonoBehaviour>()) Send(b, "Update");
+            StepCoroutines(false);
+            foreach (var b in Live<MonoBehaviour>()) Send(b, "LateUpdate");
+
+            TextScreen.Begin();
+            RunGui(new Event { type = EventType.Layout });
+            if (input != null && input.Mouse != EventType.Ignore)
+                RunGui(new Event { type = input.Mouse, screenPosition = input.Point, delta = input.Delta, clickCount = 1 });
+            if (input != null && input.Typed != null)
+                RunGui(new Event { type = EventType.KeyDown, Typed = input.Typed });
+            RunGui(new Event { type = EventType.Repaint });
+            foreach (var text in Live<GUIText>()) TextScreen.AddText(text);
+            TextScreen.End();
+
+            StepCoroutines(true);
+            foreach (var obj in ToDestroy.ToArray()) DestroyNow(obj);
+            ToDestroy.Clear();
+            foreach (var operation in Loading.ToArray())
+            {
+                operation.progress = Math.Min(0.9f, operation.progress + 0.3f);
+                if (operation.progress < 0.9f || !operation.allowSceneActivation) continue;
+                Loading.Remove(operation);
+                LoadScene(operation.Level);
+                operation.progress = 1f;
+                operation.isDone = true;
+            }
+            if (PendingScene != null) LoadScene(PendingScene);
+        }
+
+        private static void ApplyInput(FrameInput input)
+        {
+            UnityEngine.Input.MouseDown = input != null && input.Mouse == EventType.MouseDown;
+            UnityEngine.Input.MouseUp = input != null && input.Mouse == EventType.MouseUp;
+            UnityEngine.Input.MouseHeld = UnityEngine.Input.MouseDown || (UnityEngine.Input.MouseHeld && !UnityEngine.Input.MouseUp);
+            if (input != null) UnityEngine.Input.mousePosition = new Vector3(input.Point.x, Screen.height - input.Point.y, 0);
+            if (input == null || input.Touch == null)
+            {
+                UnityEngine.Input.Touches = new Touch[0];
+            }
+            else
+            {
+                var last = _lastInput != null && _lastInput.Touch != null ? _lastInput.Point : input.Point;
+                UnityEngine.Input.Touches = new[]
+                {
+                    new Touch
+                    {
+                        phase = input.Touch.Value,
+                        position = new Vector2(input.Point.x, Screen.height - input.Point.y),
+                        deltaPosition = new Vector2(input.Point.x - last.x, last.y - input.Point.y),
+                        deltaTime = Time.deltaTime,
+                        tapCount = 1
+                    }
+                };
+            }
+            _lastInput = input;
+        }
+
+        private static void RunGui(Event e)
+        {
+            foreach (var b in Live<MonoBehaviour>())
+            {
+                if (FindMessage(b.GetType(), "OnGUI", 0) == null) continue;
+                GUI.BeginPass(e);
+                Send(b, "OnGUI");
+                GUI.EndPass();
+            }
+        }
+
+        private static List<T> Live<T>() where T : Behaviour
+        {
+            var list = new List<T>();
+            foreach (var go in Objects.ToArray())
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (var c in go.Components.ToArray())
+                {
+                    var b = c as T;
+                    if (b != null && b.enabled && !b.Destroyed && Awake.Contains(b)) list.Add(b);
+                }
+            }
+            return list;
+        }
+
+        private static void LoadScene(string name)
+        {
+            PendingScene = null;
+            if (!Scenes.ContainsKey(name))
+            {
+                Errors.Add("Level '" + name + "' couldn't be loaded: it is not in the host's scene list");
+                Console.Error.WriteLine(Errors[Errors.Count - 1]);
+                return;
+            }
+            foreach (var go in Objects.ToArray())
+                if (!go.KeepOnLoad) DestroyNow(go);
+            SceneName = name;
+            _loadedFrame = Time.frameCount;
+            SceneIndex = SceneNames.IndexOf(name);
+            _building = true;
+            try
+            {
+                Scenes[name]();
+            }
+            finally
+            {
+                _building = false;
+            }
+            foreach (var c in ToAwake.ToArray()) Wake(c);
+            ToAwake.Clear();
+            foreach (var go in Objects.ToArray())
+                foreach (var c in go.Components.ToArray())
+                    if (c is MonoBehaviour) Send(c, "OnLevelWasLoaded", SceneIndex);
+        }
+
+        internal static void Register(GameObject go)
+        {
+            Objects.Add(go);
+        }
+
+        // A scene being built wakes its components once all of it stands, as a scene file does.
+        internal static void Added(Component c)
+        {
+            if (_building) ToAwake.Add(c);
+            else Wake(c);
+        }
+
+        private static void Wake(Component c)
+        {
+            if (c.Destroyed || !c.gameObject.activeInHierarchy) return;
+            Awake.Add(c);
+            Send(c, "Awake");
+            var b = c as Behaviour;
+            if (b != null && b.enabled) Send(c, "OnEnable");
+        }
+
+        internal static bool Awakened(Component c)
+        {
+            return Awake.Contains(c);
+        }
+
+        internal static void DestroyLater(Object obj)
+        {
+            if (!ToDestroy.Contains(obj)) ToDestroy.Add(obj);
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj.Destroyed) return;
+            var go = obj as GameObject;
+            if (go != null)
+            {
+                foreach (var c in go.Components.ToArray()) DestroyNow(c);
+                Objects.Remove(go);
+                go.Destroyed = true;
+                return;
+            }
+            var component = obj as Component;
+            if (component != null)
+            {
+                var b = component as Behaviour;
+                if (b != null && b.enabled && Awake.Contains(b)) Send(b, "OnDisable");
+                if (Awake.Contains(component)) Send(component, "OnDestroy");
+                component.gameObject.Components.Remove(component);
+                Awake.Remove(component);
+                Started.Remove(component);
+                Coroutines.RemoveAll(r => r.Owner == component);
+            }
+            obj.Destroyed = true;
+        }
+
+        internal static Object Find(Type type)
+        {
+            foreach (var go in Objects)
+            {
+                if (!go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) return go;
+                foreach (var c in go.Components)
+                    if (type.IsInstanceOfType(c) && !c.Destroyed) return c;
+            }
+            return null;
+        }
+
+        // Messages are found by name, public or not, most derived first.
+        internal static MethodInfo FindMessage(Type type, string name, int arguments)
+        {
+            var key = type.FullName + "." + name + "/" + arguments;
+            MethodInfo method;
+            if (Messages.TryGetValue(key, out method)) return method;
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (var t = type; t != null && method == null; t = t.BaseType)
+                method = t.GetMethods(flags).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == arguments);
+            Messages[key] = method;
+            return method;
+        }
+
+        // Calls the message where the component has it; an exception is logged and passed over.
+        internal static object Send(Component c, string name, params object[] arguments)
+        {
+            var method = FindMessage(c.GetType(), name, arguments.Length);
+            if (method == null) return null;
+            try
+            {
+                var result = method.Invoke(c, arguments);
+                var routine = result as IEnumerator;
+                if (routine != null && name == "Start") StartCoroutine((MonoBehaviour)c, routine, null);
+                return result;
+            }
+            catch (TargetInvocationException e)
+            {
+                Errors.Add(e.InnerException.ToString());
+                Console.Error.WriteLine(e.InnerException);
+                return null;
+            }
+        }
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+        {
+            var c = new Coroutine(owner, routine, name);
+            Coroutines.Add(c);
+            Step(c);
+            return c;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        {
+            foreach (var c in Coroutines.Where(c => c.Owner == owner && which(c)).ToArray())
+            {
+                c.Finished = true;
+                Coroutines.Remove(c);
+            }
+        }
+
+        private static void StepCoroutines(bool endOfFrame)
+        {
+            foreach (var c in Coroutines.ToArray())
+            {
+                if (c.Finished || c.SteppedFrame == Time.frameCount) continue;
+                if (!c.Owner || !c.Owner.gameObject.activeInHierarchy)
+                {
+                    Coroutines.Remove(c);
+                    continue;
+                }
+                var w = c.Waiting;
+                var ready = endOfFrame
+                    ? w is WaitForEndOfFrame
+                    : w == null || (w is WaitForSeconds && Time.time >= c.WakeTime - 1e-4f)
+                      || (w is AsyncOperation && ((AsyncOperation)w).isDone) || (w is Coroutine && ((Coroutine)w).Finished);
+                if (ready) Step(c);
+            }
+        }
+
+        private static void Step(Coroutine c)
+        {
+            c.SteppedFrame = Time.frameCount;
+            bool more;
+            try
+            {
+                more = c.Routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Errors.Add(e.ToString());
+                Console.Error.WriteLine(e);
+                more = false;
+            }
+            if (!more)
+            {
+                c.Finished = true;
+                Coroutines.Remove(c);
+                return;
+            }
+            c.Waiting = c.Routine.Current;
+            var wait = c.Waiting as WaitForSeconds;
+            if (wait != null) c.WakeTime = Time.time + wait.Seconds;
+        }
+    }
+}
