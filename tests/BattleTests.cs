@@ -52,8 +52,8 @@ public class BattleTests : GameTest
         Assert.Equal(15, Battle.Teams[0].Players.Count);
         Assert.Equal(15, Battle.Teams[1].Players.Count);
         Assert.Single(Battle.Teams.SelectMany(t => t.Players), p => p == Controller.User);
-        var red = Battle.Teams[0].Players.Select(p => p.Name);
-        Assert.Empty(red.Intersect(Battle.Teams[1].Players.Select(p => p.Name)));
+        var names = Battle.Teams.SelectMany(t => t.Players).Select(p => p.Name).ToList();
+        Assert.Equal(names.Count, names.Distinct().Count());
         Assert.StartsWith("Начался бой", Battle.SurfaceBattle);
         Assert.Equal(15, Battle.UserTargets.Count);
     }

@@ -139,7 +139,7 @@ public sealed class BattlePage : IPage
     public void DrawPopups()
     {
         _target = _comboBoxControl.ShowPopup();
-        if(_target>-1){Controller.User.Target[0]=Battle.UserTargets[_target].Idx;Controller.User.Target[1]=Battle.UserTargets[_target].Idx;}
+        if(_target>-1 && _target<Battle.UserTargets.Count){Controller.User.Target[0]=Battle.UserTargets[_target].Idx;Controller.User.Target[1]=Battle.UserTargets[_target].Idx;}
     }
 
     private void ShowTargets()

@@ -171,7 +171,7 @@ public sealed class Battle
 							{
 								for (var g = 0; g < Teams[b].Size; g++)
 									{
-										if (Teams[i].Players[e].Name == Teams[b].Players[g].Name && i != b && e != g)
+										if (Teams[i].Players[e].Name == Teams[b].Players[g].Name && (i != b || e != g))
 											{
 												if (b == _userTeam && g == _userNum)
 													{
