@@ -10,17 +10,24 @@ namespace UnityEngine
     {
         internal readonly List<Component> Components = new List<Component>();
         internal bool KeepOnLoad;
+        internal readonly bool IsPrefab;
         private bool _active = true;
 
         public GameObject() : this("New Game Object")
         {
         }
 
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name, params Type[] components) : this(name, false, components)
+        {
+        }
+
+        // A prefab stands out of the scene: its components do not wake, and copies of it are made with Instantiate.
+        internal GameObject(string name, bool prefab, params Type[] components)
         {
             this.name = name;
             tag = "Untagged";
-            Engine.Register(this);
+            IsPrefab = prefab;
+            if (!prefab) Engine.Register(this);
             AddComponent(typeof(Transform));
             foreach (var type in components) AddComponent(type);
         }
@@ -28,8 +35,12 @@ namespace UnityEngine
         public string tag { get; set; }
         public Transform transform { get { return GetComponent<Transform>(); } }
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
         public bool activeSelf { get { return _active; } }
-        public bool activeInHierarchy { get { return _active; } }
+        public bool activeInHierarchy
+        {
+            get { return _active && (transform == null || transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+        }
 
         public void SetActive(bool value)
         {
@@ -49,6 +60,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(require.Type) == null) AddComponent(require.Type);
             var component = (Component)Activator.CreateInstance(type, true);
             component.gameObject = this;
             component.name = name;
@@ -75,6 +88,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public GUIText guiText { get { return gameObject.guiText; } }
+        public Camera camera { get { return gameObject.camera; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() where T : Component
@@ -88,14 +102,47 @@ namespace UnityEngine
         }
     }
 
+    // Position only: no rotation or scale. A child keeps its place relative to its parent.
     public class Transform : Component
     {
-        public Vector3 position { get; set; }
+        internal readonly List<Transform> Children = new List<Transform>();
+        private Transform _parent;
+
+        public Vector3 localPosition { get; set; }
+
+        public Vector3 position
+        {
+            get { return _parent == null ? localPosition : _parent.position + localPosition; }
+            set { localPosition = _parent == null ? value : value - _parent.position; }
+        }
+
+        public Transform parent
+        {
+            get { return _parent; }
+            set { SetParent(value); }
+        }
+
+        public Transform root { get { return _parent == null ? this : _parent.root; } }
+        public int childCount { get { return Children.Count; } }
+
+        public Transform GetChild(int index)
+        {
+            return Children[index];
+        }
+
+        public void SetParent(Transform value)
+        {
+            var world = position;
+            if (_parent != null) _parent.Children.Remove(this);
+            _parent = value;
+            if (value != null) value.Children.Add(this);
+            position = world;
+        }
     }
 
     public class Behaviour : Component
     {
-        private bool _enabled = true;
+        [SerializeField] private bool _enabled = true;
 
         public bool enabled
         {

@@ -39,6 +39,17 @@ namespace UnityEngine
             if (obj) Engine.DestroyNow(obj);
         }
 
+        // A copy of the object, its children and its components' serialized fields; references within it point at the copy.
+        public static Object Instantiate(Object original)
+        {
+            return Engine.Instantiate(original);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Engine.Instantiate(original);
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);

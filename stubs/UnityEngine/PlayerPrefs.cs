@@ -54,7 +54,7 @@ namespace UnityEngine
                 var value = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
                 sb.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
             }
-            File.WriteAllText(_loadedPath, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(_loadedPath, sb.ToString(), new UTF8Encoding(false));
         }
 
         private static string Escape(string text)

@@ -48,6 +48,40 @@ namespace UnityEngine
         public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+
+        public void Set(float newX, float newY, float newZ)
+        {
+            x = newX;
+            y = newY;
+            z = newZ;
+        }
+
+        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+        {
+            var toTarget = target - current;
+            var distance = toTarget.magnitude;
+            return distance <= maxDistanceDelta || distance == 0 ? target : current + toTarget / distance * maxDistanceDelta;
+        }
+
+        // A critically damped spring that reaches the target in about smoothTime, without overshooting it.
+        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
+        {
+            var omega = 2f / Math.Max(0.0001f, smoothTime);
+            var t = omega * Time.deltaTime;
+            var decay = 1f / (1f + t + 0.48f * t * t + 0.235f * t * t * t);
+            var change = current - target;
+            var temp = (currentVelocity + change * omega) * Time.deltaTime;
+            currentVelocity = (currentVelocity - temp * omega) * decay;
+            var result = target + (change + temp) * decay;
+            if (Dot(target - current, result - target) > 0)
+            {
+                result = target;
+                currentVelocity = zero;
+            }
+            return result;
+        }
+
+        public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         public override bool Equals(object other) { return other is Vector3 && this == (Vector3)other; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }

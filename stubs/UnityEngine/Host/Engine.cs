@@ -29,12 +29,13 @@ namespace UnityEngine.Host
 
         private static readonly List<GameObject> Objects = new List<GameObject>();
         private static readonly HashSet<Component> Awake = new HashSet<Component>();
-        private static readonly List<Component> ToAwake = new List<Component>();
+        private static readonly List<Component> Deferred = new List<Component>();
+        private static readonly HashSet<string> Touching = new HashSet<string>();
         private static readonly HashSet<Component> Started = new HashSet<Component>();
         private static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         private static readonly List<Object> ToDestroy = new List<Object>();
         private static readonly Dictionary<string, MethodInfo> Messages = new Dictionary<string, MethodInfo>();
-        private static bool _building;
+        private static int _deferring;
         private static FrameInput _lastInput;
         private static int _loadedFrame = -1;
 
@@ -64,6 +65,7 @@ namespace UnityEngine.Host
             foreach (var go in Objects.ToArray()) DestroyNow(go);
             Objects.Clear();
             Coroutines.Clear();
+            Touching.Clear();
             Loading.Clear();
             Input.Clear();
             Errors.Clear();
@@ -80,17 +82,24 @@ namespace UnityEngine.Host
             var input = Input.Count > 0 ? Input.Dequeue() : null;
             ApplyInput(input);
 
-            foreach (var b in Live<MonoBehaviour>())
-            {
-                if (Started.Contains(b)) continue;
-                Started.Add(b);
-                Send(b, "Start");
-            }
+            // What a Start creates starts in the same frame, before any Update.
+            List<MonoBehaviour> starting;
+            while ((starting = Live<MonoBehaviour>().Where(b => !Started.Contains(b)).ToList()).Count > 0)
+                foreach (var b in starting)
+                {
+                    Started.Add(b);
+                    Send(b, "Start");
+                }
+            StepTriggers();
             foreach (var b in Live<MonoBehaviour>()) Send(b, "Update");
             StepCoroutines(false);
             foreach (var b in Live<MonoBehaviour>()) Send(b, "LateUpdate");
 
             TextScreen.Begin();
+            var camera = Camera.main;
+            if (camera) TextScreen.AddCamera(camera);
+            foreach (var sprite in FindAll<SpriteRenderer>())
+                if (sprite.enabled && sprite.gameObject.activeInHierarchy) TextScreen.AddSprite(sprite);
             RunGui(new Event { type = EventType.Layout });
             if (input != null && input.Mouse != EventType.Ignore)
                 RunGui(new Event { type = input.Mouse, screenPosition = input.Point, delta = input.Delta, clickCount = 1 });
@@ -183,17 +192,7 @@ namespace UnityEngine.Host
             SceneName = name;
             _loadedFrame = Time.frameCount;
             SceneIndex = SceneNames.IndexOf(name);
-            _building = true;
-            try
-            {
-                Scenes[name]();
-            }
-            finally
-            {
-                _building = false;
-            }
-            foreach (var c in ToAwake.ToArray()) Wake(c);
-            ToAwake.Clear();
+            Batch(Scenes[name]);
             foreach (var go in Objects.ToArray())
                 foreach (var c in go.Components.ToArray())
                     if (c is MonoBehaviour) Send(c, "OnLevelWasLoaded", SceneIndex);
@@ -204,11 +203,151 @@ namespace UnityEngine.Host
             Objects.Add(go);
         }
 
-        // A scene being built wakes its components once all of it stands, as a scene file does.
+        // A scene being built, or a copy being made, wakes its components once all of it stands, as a scene file does.
         internal static void Added(Component c)
         {
-            if (_building) ToAwake.Add(c);
+            if (c.gameObject.IsPrefab) return;
+            if (_deferring > 0) Deferred.Add(c);
             else Wake(c);
+        }
+
+        private static void Batch(Action action)
+        {
+            _deferring++;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                _deferring--;
+            }
+            if (_deferring > 0) return;
+            var woken = Deferred.ToArray();
+            Deferred.Clear();
+            foreach (var c in woken) Wake(c);
+        }
+
+        // A prefab for the scene's builder: out of the scene, its components asleep.
+        public static GameObject Prefab(string name, params Type[] components)
+        {
+            return new GameObject(name, true, components);
+        }
+
+        internal static Object Instantiate(Object original)
+        {
+            var copies = new Dictionary<object, object>();
+            var source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject copy = null;
+            Batch(() =>
+            {
+                copy = Copy(source, null, copies);
+                foreach (var pair in copies.ToArray())
+                    if (pair.Key is Component) CopyFields(pair.Key, pair.Value, copies);
+            });
+            return original is GameObject ? copy : (Object)copies[original];
+        }
+
+        private static GameObject Copy(GameObject source, Transform parent, Dictionary<object, object> copies)
+        {
+            var copy = new GameObject(parent == null ? source.name + "(Clone)" : source.name) { tag = source.tag };
+            copies[source] = copy;
+            copies[source.transform] = copy.transform;
+            if (parent != null) copy.transform.SetParent(parent);
+            copy.transform.localPosition = source.transform.localPosition;
+            foreach (var c in source.Components)
+                if (!(c is Transform)) copies[c] = copy.GetComponent(c.GetType()) ?? copy.AddComponent(c.GetType());
+            foreach (var child in source.transform.Children) Copy(child.gameObject, copy.transform, copies);
+            if (!source.activeSelf) copy.SetActive(false);
+            return copy;
+        }
+
+        // Serialized fields: public or [SerializeField], not [NonSerialized]; engine objects of the copied tree are mapped.
+        private static void CopyFields(object source, object target, Dictionary<object, object> copies)
+        {
+            for (var t = source.GetType(); t != null && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+                foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (Serialized(field)) field.SetValue(target, CopyValue(field.GetValue(source), copies));
+        }
+
+        internal static bool Serialized(FieldInfo field)
+        {
+            return (field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsNotSerialized && !field.IsInitOnly;
+        }
+
+        private static object CopyValue(object value, Dictionary<object, object> copies)
+        {
+            if (value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum) return value;
+            object mapped;
+            if (value is Object) return copies.TryGetValue(value, out mapped) ? mapped : value;
+            var array = value as Array;
+            if (array != null)
+            {
+                var copy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
+                for (int i = 0; i < array.Length; i++) copy.SetValue(CopyValue(array.GetValue(i), copies), i);
+                return copy;
+            }
+            var list = value as IList;
+            if (list != null && value.GetType().IsGenericType)
+            {
+                var copy = (IList)Activator.CreateInstance(value.GetType());
+                foreach (var item in list) copy.Add(CopyValue(item, copies));
+                return copy;
+            }
+            if (!value.GetType().IsSerializable || value.GetType().IsValueType) return value;
+            var clone = Activator.CreateInstance(value.GetType(), true);
+            CopyFields(value, clone, copies);
+            return clone;
+        }
+
+        internal static List<T> FindAll<T>() where T : Component
+        {
+            var list = new List<T>();
+            foreach (var go in Objects)
+                foreach (var c in go.Components)
+                    if (c is T && !c.Destroyed) list.Add((T)c);
+            return list;
+        }
+
+        // Circles that start, keep and stop touching send their messages to both objects.
+        private static void StepTriggers()
+        {
+            var circles = FindAll<CircleCollider2D>().Where(c => c.isActiveAndEnabled && Awake.Contains(c)).ToList();
+            var now = new HashSet<string>();
+            var pairs = new List<Tuple<CircleCollider2D, CircleCollider2D, string>>();
+            for (int i = 0; i < circles.Count; i++)
+                for (int j = i + 1; j < circles.Count; j++)
+                {
+                    CircleCollider2D a = circles[i], b = circles[j];
+                    if (a.gameObject == b.gameObject) continue;
+                    var key = IdOf(a) + "/" + IdOf(b);
+                    var touching = a.Touches(b);
+                    if (touching) now.Add(key);
+                    var was = Touching.Contains(key);
+                    if (touching || was) pairs.Add(Tuple.Create(a, b, touching ? (was ? "OnTriggerStay2D" : "OnTriggerEnter2D") : "OnTriggerExit2D"));
+                }
+            Touching.Clear();
+            Touching.UnionWith(now);
+            foreach (var pair in pairs)
+            {
+                SendToObject(pair.Item1.gameObject, pair.Item3, pair.Item2);
+                SendToObject(pair.Item2.gameObject, pair.Item3, pair.Item1);
+            }
+        }
+
+        private static string IdOf(object o)
+        {
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o).ToString();
+        }
+
+        internal static void SendToObject(GameObject go, string message, params object[] arguments)
+        {
+            if (go.Destroyed) return;
+            foreach (var c in go.Components.ToArray())
+            {
+                var b = c as Behaviour;
+                if (b != null && b.enabled && Awake.Contains(b)) Send(c, message, arguments);
+            }
         }
 
         private static void Wake(Component c)
@@ -236,6 +375,8 @@ namespace UnityEngine.Host
             var go = obj as GameObject;
             if (go != null)
             {
+                foreach (var child in go.transform.Children.ToArray()) DestroyNow(child.gameObject);
+                if (go.transform.parent != null) go.transform.parent.Children.Remove(go.transform);
                 foreach (var c in go.Components.ToArray()) DestroyNow(c);
                 Objects.Remove(go);
                 go.Destroyed = true;

@@ -63,7 +63,7 @@ namespace UnityEngine.Host
         private static string Click(ScreenEntry entry, string missing)
         {
             if (entry == null) return missing + "\n";
-            var p = entry.Rect.center;
+            var p = entry.Rect.Value.center;
             return Tap(p.x, p.y);
         }
 
@@ -72,7 +72,7 @@ namespace UnityEngine.Host
         {
             var entry = TextScreen.Find(number);
             if (entry == null) return "no control " + number + "\n";
-            var p = entry.Rect.center;
+            var p = entry.Rect.Value.center;
             Engine.Input.Enqueue(new FrameInput { Mouse = EventType.MouseDown, Point = p });
             Engine.Input.Enqueue(new FrameInput { Mouse = EventType.MouseUp, Point = p });
             Engine.Input.Enqueue(new FrameInput { Point = p, Typed = text });

@@ -13,10 +13,11 @@ namespace UnityEngine.Host
         public int Number;
         public string Kind;
         public string Text;
-        public Rect Rect;
+        public Rect? Rect;
         public bool Enabled;
         public float Alpha;
         public string State;
+        public string Place;
     }
 
     public static class TextScreen
@@ -52,6 +53,23 @@ namespace UnityEngine.Host
             });
         }
 
+        private static double Round(float value)
+        {
+            return Math.Round(value) + 0.0;
+        }
+
+        internal static void AddCamera(Camera camera)
+        {
+            var p = camera.transform.position;
+            _drawing.Add(new ScreenEntry { Kind = "camera", Place = string.Format(CultureInfo.InvariantCulture, "at {0},{1} size {2}", Round(p.x), Round(p.y), Round(camera.orthographicSize)), Enabled = true, Alpha = 1 });
+        }
+
+        internal static void AddSprite(SpriteRenderer sprite)
+        {
+            var p = sprite.transform.position;
+            _drawing.Add(new ScreenEntry { Kind = "sprite", Text = sprite.gameObject.name, Place = string.Format(CultureInfo.InvariantCulture, "at {0:0},{1:0}", p.x, p.y), Enabled = true, Alpha = sprite.color.a });
+        }
+
         internal static void AddText(GUIText text)
         {
             Add("guitext", text.text, new Rect(text.pixelOffset.x, Screen.height - text.pixelOffset.y, 0, 0), false, true, 1, null);
@@ -81,9 +99,10 @@ namespace UnityEngine.Host
                         var lines = e.Text.Split('\n');
                         sb.Append(" \"").Append(string.Join("\n        ", lines)).Append('"');
                     }
-                    sb.Append(" (").Append(e.Rect).Append(')');
+                    if (e.Rect.HasValue) sb.Append(" (").Append(e.Rect.Value).Append(')');
+                    if (e.Place != null) sb.Append(' ').Append(e.Place);
                     if (!e.Enabled) sb.Append(" disabled");
-                    if (e.Alpha < 1) sb.Append(string.Format(CultureInfo.InvariantCulture, " alpha {0:0.00}", e.Alpha));
+                    if (Math.Round(e.Alpha, 2) < 1) sb.Append(string.Format(CultureInfo.InvariantCulture, " alpha {0:0.00}", e.Alpha));
                     sb.Append('\n');
                 }
                 return sb.ToString();

@@ -43,7 +43,7 @@ public class MapController : MonoBehaviour
 
     public void SaveObject(MapObject mapObject)
     {
-        if (!mapObject.IsStatic)
+        if (!mapObject.IsStatic && !_indexer.ContainsValue(mapObject.ObjectId))
         {
             int id;
             if (_freeCells.Count == 0)
@@ -66,6 +66,7 @@ public class MapController : MonoBehaviour
         mapObject.enabled = false;
         PlayerPrefs.DeleteKey(mapObject.ObjectId);
         Destroy(mapObject.gameObject);
+        if (mapObject.IsStatic) return;
         _objectCount--;
         PlayerPrefs.SetInt("MapObjectCount", _objectCount);
     }
