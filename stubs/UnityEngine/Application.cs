@@ -38,6 +38,8 @@ namespace UnityEngine
 
     public static class Application
     {
+        public static bool isPlaying { get { return true; } }
+
         public static string loadedLevelName { get { return Engine.SceneName; } }
         public static int loadedLevel { get { return Engine.SceneIndex; } }
 

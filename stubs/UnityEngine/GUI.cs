@@ -122,6 +122,20 @@ namespace UnityEngine
             TextScreen.Add(kind, text, Transform(screenRect), actionable, enabled, color.a * contentColor.a, state);
         }
 
+        internal static void ShowAlpha(string kind, string text, Rect local, float alpha)
+        {
+            var saved = color;
+            color = new Color(color.r, color.g, color.b, alpha);
+            Show(kind, text, local, false);
+            color = saved;
+        }
+
+        private static string Text(GUIContent content)
+        {
+            if (content == null) return string.Empty;
+            return content.image ? content.text + (content.text.Length > 0 ? " " : string.Empty) + "[" + content.image.name + "]" : content.text;
+        }
+
         private static Rect Transform(Rect r)
         {
             var a = matrix.MultiplyPoint3x4(new Vector3(r.x, r.y, 0));
@@ -179,7 +193,7 @@ namespace UnityEngine
 
         public static void Label(Rect position, GUIContent content, GUIStyle style)
         {
-            Show("label", content.text, position, false);
+            Show("label", Text(content), position, false);
         }
 
         public static void Box(Rect position, string text)
@@ -199,7 +213,7 @@ namespace UnityEngine
 
         public static void Box(Rect position, GUIContent content, GUIStyle style)
         {
-            Show("box", content.text, position, false);
+            Show("box", Text(content), position, false);
         }
 
         public static bool Button(Rect position, string text)
@@ -220,7 +234,7 @@ namespace UnityEngine
         public static bool Button(Rect position, GUIContent content, GUIStyle style)
         {
             var id = GUIUtility.GetControlID(FocusType.Native);
-            Show("button", content.text, position, true);
+            Show("button", Text(content), position, true);
             return Press(id, position);
         }
 
@@ -242,7 +256,7 @@ namespace UnityEngine
         public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style)
         {
             var id = GUIUtility.GetControlID(FocusType.Native);
-            Show("toggle", content.text, position, true, value ? "[x]" : "[ ]");
+            Show("toggle", Text(content), position, true, value ? "[x]" : "[ ]");
             if (!Press(id, position)) return value;
             changed = true;
             return !value;
@@ -284,6 +298,138 @@ namespace UnityEngine
                 e.Use();
             }
             return text;
+        }
+
+        public static string PasswordField(Rect position, string password, char maskChar, int maxLength, GUIStyle style)
+        {
+            return Field(position, password, maxLength, "password", text => new string(maskChar, text.Length));
+        }
+
+        public static string TextArea(Rect position, string text, GUIStyle style)
+        {
+            return Field(position, text, -1, "area", null);
+        }
+
+        public static string TextArea(Rect position, string text, int maxLength, GUIStyle style)
+        {
+            return Field(position, text, maxLength, "area", null);
+        }
+
+        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)
+        {
+            return Slider(position, value, leftValue, rightValue, true);
+        }
+
+        public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue, GUIStyle slider, GUIStyle thumb)
+        {
+            return Slider(position, value, topValue, bottomValue, false);
+        }
+
+        // A press on the bar, and a drag while it is held, set the value at that point.
+        private static float Slider(Rect position, float value, float start, float end, bool horizontal)
+        {
+            var id = GUIUtility.GetControlID(FocusType.Passive);
+            var e = Event.current;
+            var screenRect = ToScreen(position);
+            Show("slider", value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture), position, true);
+            var pressed = e.type == EventType.MouseDown && enabled && Hit(screenRect);
+            if (pressed) GUIUtility.hotControl = id;
+            if (pressed || (e.type == EventType.MouseDrag && GUIUtility.hotControl == id))
+            {
+                var along = horizontal ? (e.screenPosition.x - screenRect.x) / screenRect.width : (e.screenPosition.y - screenRect.y) / screenRect.height;
+                value = start + Mathf.Clamp01(along) * (end - start);
+                changed = true;
+                e.Use();
+            }
+            else if (e.type == EventType.MouseUp && GUIUtility.hotControl == id)
+            {
+                GUIUtility.hotControl = 0;
+                e.Use();
+            }
+            return value;
+        }
+
+        public static void BeginGroup(Rect position)
+        {
+            var screenRect = ToScreen(position);
+            PushClip(screenRect, screenRect.position);
+        }
+
+        public static void EndGroup()
+        {
+            PopClip();
+        }
+
+        // The view's content is placed less the scroll position; only what lies in the view is shown and takes clicks.
+        public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar)
+        {
+            scrollPosition.x = Mathf.Clamp(scrollPosition.x, 0, Math.Max(0, viewRect.width - position.width));
+            scrollPosition.y = Mathf.Clamp(scrollPosition.y, 0, Math.Max(0, viewRect.height - position.height));
+            Show("scroll", string.Format(System.Globalization.CultureInfo.InvariantCulture, "at {0},{1} of {2}x{3}", Math.Round(scrollPosition.x),
+                                         Math.Round(scrollPosition.y), Math.Round(viewRect.width), Math.Round(viewRect.height)), position, false);
+            var screenRect = ToScreen(position);
+            PushClip(screenRect, screenRect.position - scrollPosition - viewRect.position);
+            return scrollPosition;
+        }
+
+        public static void EndScrollView(bool handleScrollWheel)
+        {
+            PopClip();
+        }
+
+        public delegate void WindowFunction(int id);
+
+        private static int _dragWindowId;
+        private static Rect _windowRect;
+
+        // The window's function draws its inside at once; GUI.DragWindow moves it by a drag that nothing inside took.
+        public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content, GUIStyle style)
+        {
+            Show("window", Text(content), clientRect, false);
+            var savedRect = _windowRect;
+            _windowRect = clientRect;
+            BeginGroup(clientRect);
+            func(id);
+            EndGroup();
+            var moved = _windowRect;
+            _windowRect = savedRect;
+            return moved;
+        }
+
+        public static void DragWindow()
+        {
+            var id = GUIUtility.GetControlID(FocusType.Passive);
+            var e = Event.current;
+            switch (e.type)
+            {
+                case EventType.MouseDown:
+                    if (enabled && Area.Contains(e.screenPosition))
+                    {
+                        GUIUtility.hotControl = id;
+                        _dragWindowId = id;
+                        e.Use();
+                    }
+                    break;
+                case EventType.MouseDrag:
+                    if (GUIUtility.hotControl == id && _dragWindowId == id)
+                    {
+                        _windowRect.position += e.delta;
+                        e.Use();
+                    }
+                    break;
+                case EventType.MouseUp:
+                    if (GUIUtility.hotControl == id)
+                    {
+                        GUIUtility.hotControl = 0;
+                        e.Use();
+                    }
+                    break;
+            }
+        }
+
+        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend)
+        {
+            if (image) Show("texture", image.name + " " + texCoords, position, false);
         }
 
         public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount)
@@ -346,6 +492,11 @@ namespace UnityEngine
         }
 
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend)
+        {
+            DrawTexture(position, image, scaleMode, alphaBlend, 0);
+        }
+
+        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
         {
             if (image) Show("texture", image.name, position, false);
         }

@@ -18,8 +18,14 @@ namespace UnityEngine
         ScrollWheel = 6,
         Repaint = 7,
         Layout = 8,
+        DragUpdated = 9,
+        DragPerform = 10,
+        Ignore = 11,
         Used = 12,
-        Ignore = 11
+        ValidateCommand = 13,
+        ExecuteCommand = 14,
+        DragExited = 15,
+        ContextClick = 16
     }
 
     public enum FocusType
@@ -41,6 +47,11 @@ namespace UnityEngine
         public int button { get; set; }
         public int clickCount { get; set; }
         public char character { get; set; }
+
+        public bool isMouse
+        {
+            get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseMove || type == EventType.MouseDrag; }
+        }
 
         // In the coordinates of the current GUI group, as Unity gives it.
         public Vector2 mousePosition
@@ -173,6 +184,7 @@ namespace UnityEngine
         public static GUIStyle none { get { return new GUIStyle(); } }
 
         public string name { get; set; }
+        public Font font { get; set; }
         public int fontSize { get; set; }
         public FontStyle fontStyle { get; set; }
         public float fixedWidth { get; set; }
@@ -242,6 +254,8 @@ namespace UnityEngine
         public GUIStyle verticalSlider = new GUIStyle("verticalslider", 0, 0, 0, 0) { fixedWidth = 12, stretchWidth = false };
         public GUIStyle verticalSliderThumb = new GUIStyle("verticalsliderthumb", 0, 0, 0, 0) { fixedWidth = 12, fixedHeight = 12 };
         public GUIStyle scrollView = new GUIStyle("scrollview", 0, 0, 0, 0);
+        public GUIStyle horizontalScrollbar = new GUIStyle("horizontalscrollbar", 0, 0, 0, 0) { fixedHeight = 15 };
+        public GUIStyle verticalScrollbar = new GUIStyle("verticalscrollbar", 0, 0, 0, 0) { fixedWidth = 15 };
         public GUIStyle[] customStyles = new GUIStyle[0];
 
         private IEnumerable<GUIStyle> Styles
@@ -249,7 +263,7 @@ namespace UnityEngine
             get
             {
                 return new[] { box, label, button, toggle, textField, textArea, window, horizontalSlider, horizontalSliderThumb,
-                               verticalSlider, verticalSliderThumb, scrollView }.Concat(customStyles);
+                               verticalSlider, verticalSliderThumb, scrollView, horizontalScrollbar, verticalScrollbar }.Concat(customStyles);
             }
         }
 

@@ -63,6 +63,7 @@ namespace UnityEngine
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(require.Type) == null) AddComponent(require.Type);
             var component = (Component)Activator.CreateInstance(type, true);
+            Engine.FillSerialized(component);
             component.gameObject = this;
             component.name = name;
             Components.Add(component);
@@ -81,6 +82,36 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(c) && !c.Destroyed) return c;
             return null;
         }
+
+        public T[] GetComponents<T>() where T : Component
+        {
+            var list = new List<T>();
+            foreach (var c in Components)
+                if (c is T && !c.Destroyed) list.Add((T)c);
+            return list.ToArray();
+        }
+
+        // Calls the method of that name on every behaviour of the object, public or not.
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Engine.SendToObject(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Engine.Error("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            SendMessage(methodName, null, options);
+        }
+
+        // The object, then its parents up to the root.
+        public void SendMessageUpwards(string methodName, SendMessageOptions options)
+        {
+            var received = false;
+            for (var t = transform; t != null; t = t.parent)
+                received |= Engine.SendToObject(t.gameObject, methodName, null);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Engine.Error("SendMessage " + methodName + " has no receiver!");
+        }
     }
 
     public class Component : Object
@@ -89,6 +120,7 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public GUIText guiText { get { return gameObject.guiText; } }
         public Camera camera { get { return gameObject.camera; } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() where T : Component
@@ -99,6 +131,16 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             return gameObject.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>() where T : Component
+        {
+            return gameObject.GetComponents<T>();
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            gameObject.SendMessage(methodName, value, options);
         }
     }
 
@@ -178,7 +220,10 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; }
+        private bool _useGUILayout = true;
+
+        // Without it, OnGUI gets no Layout event.
+        public bool useGUILayout { get { return _useGUILayout; } set { _useGUILayout = value; } }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

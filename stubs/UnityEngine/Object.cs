@@ -17,7 +17,14 @@ namespace UnityEngine
 
     public class Object
     {
+        private static int _lastId;
+        private readonly int _id = ++_lastId;
         internal bool Destroyed;
+
+        public int GetInstanceID()
+        {
+            return _id;
+        }
 
         public string name { get; set; }
         public HideFlags hideFlags { get; set; }
@@ -91,6 +98,10 @@ namespace UnityEngine
         public static void UnloadUnusedAssets()
         {
         }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+        }
     }
 
     public enum TextureFormat
@@ -137,6 +148,15 @@ namespace UnityEngine
 
         public void Apply()
         {
+        }
+
+        // Coordinates wrap around, as in Unity's default repeat mode.
+        public Color GetPixel(int x, int y)
+        {
+            if (width == 0 || height == 0) return Color.clear;
+            x = (x % width + width) % width;
+            y = (y % height + height) % height;
+            return _pixels[y * width + x];
         }
     }
 }

@@ -76,6 +76,13 @@ namespace UnityEngine
             return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
         }
 
+        // The camera looks along +z.
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            var p = ScreenToWorldPoint(position);
+            return new Ray(new Vector3(p.x, p.y, transform.position.z), new Vector3(0, 0, 1));
+        }
+
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             var p = transform.position;

@@ -111,6 +111,19 @@ namespace UnityEngine
             return other.xMax > x && other.x < xMax && other.yMax > y && other.y < yMax;
         }
 
+        // With allowInverse, rects of negative width or height count as their mirror images.
+        public bool Overlaps(Rect other, bool allowInverse)
+        {
+            return allowInverse ? Positive(this).Overlaps(Positive(other)) : Overlaps(other);
+        }
+
+        private static Rect Positive(Rect r)
+        {
+            if (r.width < 0) { r.x += r.width; r.width = -r.width; }
+            if (r.height < 0) { r.y += r.height; r.height = -r.height; }
+            return r;
+        }
+
         public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
         public static bool operator !=(Rect a, Rect b) { return !(a == b); }
         public override bool Equals(object other) { return other is Rect && this == (Rect)other; }
@@ -183,6 +196,31 @@ namespace UnityEngine
             return new Vector3(this[0, 0] * p.x + this[0, 1] * p.y + this[0, 2] * p.z + this[0, 3],
                                this[1, 0] * p.x + this[1, 1] * p.y + this[1, 2] * p.z + this[1, 3],
                                this[2, 0] * p.x + this[2, 1] * p.y + this[2, 2] * p.z + this[2, 3]);
+        }
+
+        public Vector4 GetColumn(int index)
+        {
+            return new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
+        }
+
+        public static Matrix4x4 TRS(Vector3 position, Quaternion q, Vector3 scale)
+        {
+            var m = identity;
+            float x = q.x, y = q.y, z = q.z, w = q.w;
+            float[,] r =
+            {
+                { 1 - 2 * (y * y + z * z), 2 * (x * y - z * w), 2 * (x * z + y * w) },
+                { 2 * (x * y + z * w), 1 - 2 * (x * x + z * z), 2 * (y * z - x * w) },
+                { 2 * (x * z - y * w), 2 * (y * z + x * w), 1 - 2 * (x * x + y * y) }
+            };
+            float[] s = { scale.x, scale.y, scale.z };
+            for (int row = 0; row < 3; row++)
+                for (int column = 0; column < 3; column++)
+                    m[row, column] = r[row, column] * s[column];
+            m[0, 3] = position.x;
+            m[1, 3] = position.y;
+            m[2, 3] = position.z;
+            return m;
         }
 
         internal static Matrix4x4 Translate(Vector3 v)

@@ -156,7 +156,7 @@ namespace UnityEngine.Host
         {
             foreach (var b in Live<MonoBehaviour>())
             {
-                if (FindMessage(b.GetType(), "OnGUI", 0) == null) continue;
+                if (FindMessage(b.GetType(), "OnGUI", 0) == null || (e.type == EventType.Layout && !b.useGUILayout)) continue;
                 GUI.BeginPass(e);
                 Send(b, "OnGUI");
                 GUI.EndPass();
@@ -183,8 +183,7 @@ namespace UnityEngine.Host
             PendingScene = null;
             if (!Scenes.ContainsKey(name))
             {
-                Errors.Add("Level '" + name + "' couldn't be loaded: it is not in the host's scene list");
-                Console.Error.WriteLine(Errors[Errors.Count - 1]);
+                Error("Level '" + name + "' couldn't be loaded: it is not in the host's scene list");
                 return;
             }
             foreach (var go in Objects.ToArray())
@@ -270,6 +269,39 @@ namespace UnityEngine.Host
                     if (Serialized(field)) field.SetValue(target, CopyValue(field.GetValue(source), copies));
         }
 
+        // As Unity's serializer gives them: serialized fields that are null get instances, but for engine objects.
+        internal static void FillSerialized(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            for (var t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Serialized(field)) continue;
+                    var type = field.FieldType;
+                    var value = field.GetValue(target);
+                    if (value == null) field.SetValue(target, value = NewSerialized(type));
+                    if (value != null && Fillable(type)) FillSerialized(value, depth + 1);
+                }
+        }
+
+        private static bool Fillable(Type type)
+        {
+            return type.IsClass && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type) && !type.IsGenericType && !type.IsArray
+                   && type != typeof(string) && type.Assembly != typeof(Object).Assembly;
+        }
+
+        private static object NewSerialized(Type type)
+        {
+            if (type == typeof(string)) return string.Empty;
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type == typeof(GUIContent)) return new GUIContent();
+            if (type == typeof(GUIStyle)) return new GUIStyle();
+            if (type == typeof(AnimationCurve)) return new AnimationCurve();
+            if (Fillable(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(type);
+            return null;
+        }
+
         internal static bool Serialized(FieldInfo field)
         {
             return (field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsNotSerialized && !field.IsInitOnly;
@@ -340,14 +372,27 @@ namespace UnityEngine.Host
             return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o).ToString();
         }
 
-        internal static void SendToObject(GameObject go, string message, params object[] arguments)
+        // To every enabled behaviour of the object that has the method: with the value where it takes one.
+        internal static bool SendToObject(GameObject go, string message, object value)
         {
-            if (go.Destroyed) return;
+            var received = false;
+            if (go.Destroyed) return false;
             foreach (var c in go.Components.ToArray())
             {
                 var b = c as Behaviour;
-                if (b != null && b.enabled && Awake.Contains(b)) Send(c, message, arguments);
+                if (b == null || !b.enabled || !Awake.Contains(b)) continue;
+                if (FindMessage(c.GetType(), message, 1) != null) Send(c, message, value);
+                else if (FindMessage(c.GetType(), message, 0) != null) Send(c, message);
+                else continue;
+                received = true;
             }
+            return received;
+        }
+
+        internal static void Error(string message)
+        {
+            Errors.Add(message);
+            Console.Error.WriteLine(message);
         }
 
         private static void Wake(Component c)
@@ -435,8 +480,7 @@ namespace UnityEngine.Host
             }
             catch (TargetInvocationException e)
             {
-                Errors.Add(e.InnerException.ToString());
-                Console.Error.WriteLine(e.InnerException);
+                Error(e.InnerException.ToString());
                 return null;
             }
         }
@@ -487,8 +531,7 @@ namespace UnityEngine.Host
             }
             catch (Exception e)
             {
-                Errors.Add(e.ToString());
-                Console.Error.WriteLine(e);
+                Error(e.ToString());
                 more = false;
             }
             if (!more)

@@ -107,7 +107,7 @@ public class XGUIContainer : MonoBehaviour
     protected string _strLastGuiStyle;
     protected GUIStyle _lastGuiStyle;
 
-    public virtual void OnXGUI(Event current, XGUIContainer owner)
+    public virtual void OnXGUI(Event current, XGUIContainer owner = null)
     {
         guiEnabledInHierarchy = GetOnGuiEnabledInHierarchy(owner);
 
@@ -352,7 +352,7 @@ public class XGUIContainer : MonoBehaviour
         return verticalLayoutMode ? lastRowHeight + layoutSettings.verticalPadding * 3 : height + layoutSettings.verticalPadding * 2;
     }
 
-    public virtual void OnXGUIEnd(Event current, XGUIContainer owner)
+    public virtual void OnXGUIEnd(Event current, XGUIContainer owner = null)
     {
     }
 

@@ -40,25 +40,25 @@ namespace XGUI.Helpers {
 				Screen.width, 
 				Screen.height);
 			if (x.inPercents) {
-				x.value = rect.xMin / ownerRect.width * 0.01f;
+				x.value = rect.xMin / ownerRect.width * 100;
 			} else {
 				x.value = rect.xMin;
 			}
 
 			if (y.inPercents) {
-				y.value = rect.yMin / ownerRect.height * 0.01f;
+				y.value = rect.yMin / ownerRect.height * 100;
 			} else {
 				y.value = rect.yMin;
 			}
 
 			if (width.inPercents) {
-				width.value = rect.width / ownerRect.width * 0.01f;
+				width.value = rect.width / ownerRect.width * 100;
 			} else {
 				width.value = rect.width;
 			}
 
 			if (height.inPercents) {
-				height.value = rect.height / ownerRect.height * 0.01f;
+				height.value = rect.height / ownerRect.height * 100;
 			} else {
 				height.value = rect.height;
 			}

@@ -64,14 +64,14 @@ namespace XGUI.Helpers {
 
 		public static Rect CalculateXGUILayouts (this Rect pos, XGUIContainerEnums.LayoutAnchor layoutAnchor, Rect ownerRect) {
 			switch (layoutAnchor) {
-			case XGUIContainerEnums.LayoutAnchor.TopLeft:
+			case XGUIContainerEnums.LayoutAnchor.UpperLeft:
 				break;	
-			case XGUIContainerEnums.LayoutAnchor.None:
+			case XGUIContainerEnums.LayoutAnchor.none:
 				break;
-			case XGUIContainerEnums.LayoutAnchor.TopCenter:
+			case XGUIContainerEnums.LayoutAnchor.UpperCenter:
 				pos.x = ownerRect.width * 0.5f - pos.width * 0.5f + pos.x;
 				break;		
-			case XGUIContainerEnums.LayoutAnchor.TopRight:
+			case XGUIContainerEnums.LayoutAnchor.UpperRight:
 				pos.x = ownerRect.width - pos.width + pos.x;
 				break;
 			case XGUIContainerEnums.LayoutAnchor.MiddleLeft:
@@ -85,14 +85,14 @@ namespace XGUI.Helpers {
 				pos.x = ownerRect.width - pos.width + pos.x;
 				pos.y = ownerRect.height * 0.5f - pos.height * 0.5f + pos.y;
 				break;
-			case XGUIContainerEnums.LayoutAnchor.BottomLeft:
+			case XGUIContainerEnums.LayoutAnchor.LowerLeft:
 				pos.y = ownerRect.height - pos.height + pos.y;
 				break;
-			case XGUIContainerEnums.LayoutAnchor.BottomCenter:
+			case XGUIContainerEnums.LayoutAnchor.LowerCenter:
 				pos.x = ownerRect.width * 0.5f - pos.width * 0.5f + pos.x;
 				pos.y = ownerRect.height - pos.height + pos.y;
 				break;
-			case XGUIContainerEnums.LayoutAnchor.BottomRight:
+			case XGUIContainerEnums.LayoutAnchor.LowerRight:
 				pos.y = ownerRect.height - pos.height + pos.y;
 				pos.x = ownerRect.width - pos.width + pos.x;
 				break;

@@ -11,7 +11,7 @@ public class XGUISetterPosition : XGUISetter {
 							yInPercents,
 							widthInPercents,
 							heightInPercents;
-	public		XGUIContainerEnums.LayoutAnchor		layoutAnchor = XGUIContainerEnums.LayoutAnchor.TopLeft;
+	public		XGUIContainerEnums.LayoutAnchor		layoutAnchor = XGUIContainerEnums.LayoutAnchor.UpperLeft;
 
 	public override void OnEnable () {
 		base.OnEnable ();
