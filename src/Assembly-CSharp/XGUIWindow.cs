@@ -47,7 +47,7 @@ public class XGUIWindow : XGUIContainer
 
 	private void Window(int id)
 	{
-		base.IterateContainers(Event.current, this, true);
+		base.IterateContainers(Event.current, this, false);
 		GUI.DragWindow();
 	}
 }

@@ -379,21 +379,28 @@ namespace UnityEngine
 
         public delegate void WindowFunction(int id);
 
-        private static int _dragWindowId;
+        private static int _dragWindowId, _windowId;
         private static Rect _windowRect;
+        private static readonly Dictionary<int, KeyValuePair<int, Rect>> Moved = new Dictionary<int, KeyValuePair<int, Rect>>();
 
         // The window's function draws its inside at once; GUI.DragWindow moves it by a drag that nothing inside took.
+        // A window dragged in this frame stays where it was dragged to for the rest of the frame, whatever rect is passed.
         public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content, GUIStyle style)
         {
+            KeyValuePair<int, Rect> moved;
+            if (Moved.TryGetValue(id, out moved) && moved.Key == Time.frameCount) clientRect = moved.Value;
             Show("window", Text(content), clientRect, false);
             var savedRect = _windowRect;
+            var savedId = _windowId;
             _windowRect = clientRect;
+            _windowId = id;
             BeginGroup(clientRect);
             func(id);
             EndGroup();
-            var moved = _windowRect;
+            var result = _windowRect;
             _windowRect = savedRect;
-            return moved;
+            _windowId = savedId;
+            return result;
         }
 
         public static void DragWindow()
@@ -414,6 +421,7 @@ namespace UnityEngine
                     if (GUIUtility.hotControl == id && _dragWindowId == id)
                     {
                         _windowRect.position += e.delta;
+                        Moved[_windowId] = new KeyValuePair<int, Rect>(Time.frameCount, _windowRect);
                         e.Use();
                     }
                     break;

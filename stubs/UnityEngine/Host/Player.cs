@@ -9,6 +9,7 @@ namespace UnityEngine.Host
     public static class Player
     {
         private const int MostFrames = 3000;
+        private const float DragStep = 20;
 
         // Runs at least one frame, then on while something is still to come.
         public static string Run()
@@ -45,7 +46,15 @@ namespace UnityEngine.Host
         {
             Vector2 from = new Vector2(x1, y1), to = new Vector2(x2, y2);
             Engine.Input.Enqueue(new FrameInput { Mouse = EventType.MouseDown, Point = from, Touch = TouchPhase.Began });
-            Engine.Input.Enqueue(new FrameInput { Mouse = EventType.MouseDrag, Point = to, Delta = to - from, Touch = TouchPhase.Moved });
+            // The finger moves at most DragStep pixels a frame, as a hand would.
+            var steps = Math.Max(1, (int)Math.Ceiling((to - from).magnitude / DragStep));
+            var last = from;
+            for (int i = 1; i <= steps; i++)
+            {
+                var p = from + (to - from) * ((float)i / steps);
+                Engine.Input.Enqueue(new FrameInput { Mouse = EventType.MouseDrag, Point = p, Delta = p - last, Touch = TouchPhase.Moved });
+                last = p;
+            }
             Engine.Input.Enqueue(new FrameInput { Mouse = EventType.MouseUp, Point = to, Touch = TouchPhase.Ended });
             return Run();
         }

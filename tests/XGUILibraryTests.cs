@@ -1,0 +1,201 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Host;
+using XGUI.Helpers;
+using Xunit;
+using Anchor = XGUIContainerEnums.LayoutAnchor;
+
+// The library as a caller joins it: a scene of its own, an XGUIOnGUI root, containers under it.
+public class XGUILibraryTests : GameTest
+{
+    private static XGUIOnGUI _root;
+
+    private static void Scene(Action<Transform> build)
+    {
+        Engine.AddScene("Try", () =>
+        {
+            _root = new GameObject("XGUI").AddComponent<XGUIOnGUI>();
+            build(_root.transform);
+            _root.RescanHierarchy(true);
+        });
+        Player.Start("Try");
+    }
+
+    private static T Add<T>(Transform parent, string text, float x, float y, float width = 100, float height = 30, Anchor anchor = Anchor.UpperLeft)
+        where T : XGUIContainer
+    {
+        return ExampleScene.Add<T>(parent, text, "button", anchor, x, y, width, height);
+    }
+
+    private static Rect At(string text)
+    {
+        return TextScreen.Entries.First(e => e.Text == text).Rect.Value;
+    }
+
+    public class Receiver : MonoBehaviour
+    {
+        public int Calls;
+
+        private void Ping()
+        {
+            Calls++;
+        }
+    }
+
+    [Fact]
+    public void TheFontSetterChangesTheFontSettings()
+    {
+        XGUISetterFonts setter = null;
+        XGUIButton button = null;
+        Scene(root =>
+        {
+            button = Add<XGUIButton>(root, "Шрифт", 0, 0, 100, 40);
+            setter = button.gameObject.AddComponent<XGUISetterFonts>();
+            setter.fontStyle = FontStyle.Bold;
+            setter.alignment = TextAnchor.MiddleCenter;
+            setter.fontSizeInPercents = 50;
+        });
+        Assert.Same(setter, button.fontSettings.setter);
+        Assert.Equal(FontStyle.Bold, button.fontSettings.fontStyle);
+        Assert.Equal(TextAnchor.MiddleCenter, button.fontSettings.alignment);
+        Assert.Equal(50, button.fontSettings.fontSizeInPercents);
+        Assert.True(button.fontSettings.changeSettings);
+    }
+
+    [Fact]
+    public void TheCopyFromSetterCopiesPositionAndText()
+    {
+        Scene(root =>
+        {
+            Add<XGUIButton>(root, "Образец", 50, 60, 120, 40).containerSettings.drawingOrder = 1;
+            var copy = Add<XGUIButton>(root, "Копия", 0, 0);
+            copy.containerSettings.drawingOrder = 2;
+            var setter = copy.gameObject.AddComponent<XGUISetterCopyFrom>();
+            setter.copyFrom = UnityEngine.Object.FindObjectOfType<XGUIButton>();
+        });
+        var copier = UnityEngine.Object.FindObjectOfType<XGUISetterCopyFrom>();
+        copier.Init();
+        copier.copyInEditorOnly = false;
+        copier.GuiContent = true;
+        copier.UpdateSettings();
+        Player.Run();
+        Assert.Equal(2, TextScreen.Entries.Count(e => e.Text == "Образец"));
+        Assert.True(TextScreen.Entries.Where(e => e.Text == "Образец").All(e => e.Rect.ToString() == "50,60 120x40"));
+    }
+
+    [Fact]
+    public void TheRotationSetterTurnsItsContainer()
+    {
+        XGUIButton button = null;
+        Scene(root =>
+        {
+            button = Add<XGUIButton>(root, "Поворот", 100, 100, 200, 40);
+            button.gameObject.AddComponent<XGUISetterRotation>().rotationAngle = 90;
+        });
+        Player.Run();
+        var settings = button.containerSettings.rotationSettings;
+        Assert.True(settings.useRotation);
+        Assert.Equal(90, settings.rotationAngle);
+        Assert.Equal("180,20 40x200", At("Поворот").ToString());
+    }
+
+    [Fact]
+    public void TheMessageButtonSendsItsMessages()
+    {
+        Receiver receiver = null;
+        Scene(root =>
+        {
+            receiver = new GameObject("Получатель").AddComponent<Receiver>();
+            var button = Add<XGUIButtonUnityMessage>(root, "Сообщить", 10, 10);
+            button.unityMessages = new[] { "Ping", "Ping" };
+            button.targetObjects = new[] { receiver.gameObject };
+            button.sendMessageOptions = SendMessageOptions.RequireReceiver;
+        });
+        Player.Click("Сообщить");
+        Assert.Equal(2, receiver.Calls);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheMaterialDrawsItsQuad()
+    {
+        Scene(root =>
+        {
+            var material = Add<XGUIMaterial>(root, "", 20, 30, 64, 32);
+            material.material = new Material("blank") { mainTexture = new Texture2D(16, 16) { name = "Узор" } };
+        });
+        var quad = TextScreen.Entries.Single(e => e.Kind == "quad");
+        Assert.Equal("Узор", quad.Text);
+        Assert.Equal("20,30 64x32", quad.Rect.ToString());
+    }
+
+    [Fact]
+    public void The3DScreenHandsTheRenderTextureToItsMaterial()
+    {
+        XGUI3DScreen screen = null;
+        Scene(root =>
+        {
+            _root.settings3D.renderToTexture = true;
+            Add<XGUIButton>(root, "На экране", 0, 0);
+            var camera = new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" };
+            camera.camera.orthographicSize = 300;
+            camera.transform.position = new Vector3(0, 0, -10);
+            screen = new GameObject("Экран", typeof(BoxCollider)).AddComponent<XGUI3DScreen>();
+            screen.GetComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+            screen.xGuiOnGuiController = _root;
+            screen.materialWithRenderTexture = new Material("screen");
+        });
+        Player.Tap(400, 300);
+        var texture = _root.settings3D.renderTexture;
+        Assert.NotNull(texture);
+        Assert.Equal(80, texture.width);
+        Assert.Same(texture, screen.materialWithRenderTexture.mainTexture);
+        Assert.Null(RenderTexture.active);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AnchorsPlaceWithinTheOwner()
+    {
+        var owner = new Rect(0, 0, 200, 100);
+        var pos = new Rect(5, 5, 20, 10);
+        Assert.Equal(new Rect(5, 5, 20, 10), pos.CalculateXGUILayouts(Anchor.UpperLeft, owner));
+        Assert.Equal(new Rect(95, 5, 20, 10), pos.CalculateXGUILayouts(Anchor.UpperCenter, owner));
+        Assert.Equal(new Rect(185, 50, 20, 10), pos.CalculateXGUILayouts(Anchor.MiddleRight, owner));
+        Assert.Equal(new Rect(5, 95, 20, 10), pos.CalculateXGUILayouts(Anchor.LowerLeft, owner));
+        Assert.Equal(new Rect(185, 95, 20, 10), pos.CalculateXGUILayouts(Anchor.LowerRight, owner));
+        Assert.Equal(pos, pos.CalculateXGUILayouts(Anchor.none, owner));
+    }
+
+    [Fact]
+    public void APercentPositionSurvivesARoundTrip()
+    {
+        var position = new RectLayouted();
+        position.width.inPercents = false;
+        position.SetPositionRect(null, new Rect(80, 60, 200, 120));
+        Assert.Equal(10f, position.x.value, 3);
+        Assert.Equal(10f, position.y.value, 3);
+        Assert.Equal(200f, position.width.value);
+        Assert.Equal(20f, position.height.value, 3);
+    }
+
+    [Fact]
+    public void AutoLayoutStacksTheChildren()
+    {
+        XGUIScrollViewMobile list = null;
+        Scene(root =>
+        {
+            list = Add<XGUIScrollViewMobile>(root, "", 0, 0, 200, 100);
+            list.autoLayoutSettings.autoLayouting = true;
+            list.autoLayoutSettings.maxContainersPerLine = 2;
+            for (int i = 1; i <= 5; i++) Add<XGUIButton>(list.transform, "Пункт " + i, 0, 0, 50, 20);
+        });
+        Player.Run();
+        var y = list.containers.Select(c => c.containerSettings.position.y.value).ToList();
+        var x = list.containers.Select(c => c.containerSettings.position.x.value).ToList();
+        Assert.Equal(new float[] { 10, 10, 40, 40, 70 }, y);
+        Assert.Equal(x[0], x[2]);
+        Assert.True(x[1] > x[0] + 50);
+    }
+}
