@@ -40,18 +40,10 @@ namespace UnityEngine
     {
         public static bool isPlaying { get { return true; } }
 
-        public static string loadedLevelName { get { return Engine.SceneName; } }
-        public static int loadedLevel { get { return Engine.SceneIndex; } }
-
         // The level is switched at the end of the frame.
         public static void LoadLevel(string name)
         {
             Engine.PendingScene = name;
-        }
-
-        public static void LoadLevel(int index)
-        {
-            Engine.PendingScene = Engine.SceneNames[index];
         }
 
         public static AsyncOperation LoadLevelAsync(string name)
@@ -73,11 +65,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
         public Vector2 deltaPosition { get; internal set; }
         public float deltaTime { get; internal set; }
-        public int tapCount { get; internal set; }
         public TouchPhase phase { get; internal set; }
     }
 
@@ -85,26 +75,11 @@ namespace UnityEngine
     public static class Input
     {
         internal static Touch[] Touches = new Touch[0];
-        internal static bool MouseHeld, MouseDown, MouseUp;
+        internal static bool MouseUp;
 
         public static Vector3 mousePosition { get; internal set; }
         public static int touchCount { get { return Touches.Length; } }
         public static Touch[] touches { get { return (Touch[])Touches.Clone(); } }
-
-        public static Touch GetTouch(int index)
-        {
-            return Touches[index];
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && MouseHeld;
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && MouseDown;
-        }
 
         public static bool GetMouseButtonUp(int button)
         {

@@ -57,10 +57,7 @@ namespace UnityEngine
         public static GUISkin skin { get { return _skin ?? DefaultSkin; } set { _skin = value; } }
         public static Color color { get; set; }
         public static Color backgroundColor { get; set; }
-        public static Color contentColor { get; set; }
         public static bool enabled { get; set; }
-        public static bool changed { get; set; }
-        public static int depth { get; set; }
         public static Matrix4x4 matrix { get; set; }
 
         internal static Vector2 Origin { get { return Clips.Count == 0 ? Vector2.zero : Clips.Peek().Origin; } }
@@ -73,10 +70,8 @@ namespace UnityEngine
             _lastEvent = e;
             Event.current = e;
             _skin = null;
-            color = backgroundColor = contentColor = Color.white;
+            color = backgroundColor = Color.white;
             enabled = true;
-            changed = false;
-            depth = 0;
             matrix = Matrix4x4.identity;
             Clips.Clear();
             GUIUtility.ResetIds();
@@ -119,7 +114,7 @@ namespace UnityEngine
             if (Event.current.type != EventType.Repaint) return;
             var screenRect = ToScreen(local);
             if (!screenRect.Overlaps(Area)) return;
-            TextScreen.Add(kind, text, Transform(screenRect), actionable, enabled, color.a * contentColor.a, state);
+            TextScreen.Add(kind, text, Transform(screenRect), actionable, enabled, color.a, state);
         }
 
         internal static void ShowAlpha(string kind, string text, Rect local, float alpha)
@@ -181,24 +176,9 @@ namespace UnityEngine
             Label(position, GUIContent.Temp(text), skin.label);
         }
 
-        public static void Label(Rect position, string text, GUIStyle style)
-        {
-            Label(position, GUIContent.Temp(text), style);
-        }
-
-        public static void Label(Rect position, GUIContent content)
-        {
-            Label(position, content, skin.label);
-        }
-
         public static void Label(Rect position, GUIContent content, GUIStyle style)
         {
             Show("label", Text(content), position, false);
-        }
-
-        public static void Box(Rect position, string text)
-        {
-            Box(position, GUIContent.Temp(text), skin.box);
         }
 
         public static void Box(Rect position, string text, GUIStyle style)
@@ -206,29 +186,9 @@ namespace UnityEngine
             Box(position, GUIContent.Temp(text), style);
         }
 
-        public static void Box(Rect position, GUIContent content)
-        {
-            Box(position, content, skin.box);
-        }
-
         public static void Box(Rect position, GUIContent content, GUIStyle style)
         {
             Show("box", Text(content), position, false);
-        }
-
-        public static bool Button(Rect position, string text)
-        {
-            return Button(position, GUIContent.Temp(text), skin.button);
-        }
-
-        public static bool Button(Rect position, string text, GUIStyle style)
-        {
-            return Button(position, GUIContent.Temp(text), style);
-        }
-
-        public static bool Button(Rect position, GUIContent content)
-        {
-            return Button(position, content, skin.button);
         }
 
         public static bool Button(Rect position, GUIContent content, GUIStyle style)
@@ -238,38 +198,12 @@ namespace UnityEngine
             return Press(id, position);
         }
 
-        public static bool Toggle(Rect position, bool value, string text)
-        {
-            return Toggle(position, value, GUIContent.Temp(text), skin.toggle);
-        }
-
-        public static bool Toggle(Rect position, bool value, string text, GUIStyle style)
-        {
-            return Toggle(position, value, GUIContent.Temp(text), style);
-        }
-
-        public static bool Toggle(Rect position, bool value, GUIContent content)
-        {
-            return Toggle(position, value, content, skin.toggle);
-        }
-
         public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style)
         {
             var id = GUIUtility.GetControlID(FocusType.Native);
             Show("toggle", Text(content), position, true, value ? "[x]" : "[ ]");
             if (!Press(id, position)) return value;
-            changed = true;
             return !value;
-        }
-
-        public static string TextField(Rect position, string text)
-        {
-            return TextField(position, text, -1, skin.textField);
-        }
-
-        public static string TextField(Rect position, string text, int maxLength)
-        {
-            return TextField(position, text, maxLength, skin.textField);
         }
 
         public static string TextField(Rect position, string text, GUIStyle style)
@@ -294,7 +228,6 @@ namespace UnityEngine
             if (e.type == EventType.KeyDown && e.Typed != null && enabled && GUIUtility.keyboardControl == id)
             {
                 text = maxLength >= 0 && e.Typed.Length > maxLength ? e.Typed.Substring(0, maxLength) : e.Typed;
-                changed = true;
                 e.Use();
             }
             return text;
@@ -338,7 +271,6 @@ namespace UnityEngine
             {
                 var along = horizontal ? (e.screenPosition.x - screenRect.x) / screenRect.width : (e.screenPosition.y - screenRect.y) / screenRect.height;
                 value = start + Mathf.Clamp01(along) * (end - start);
-                changed = true;
                 e.Use();
             }
             else if (e.type == EventType.MouseUp && GUIUtility.hotControl == id)
@@ -440,21 +372,6 @@ namespace UnityEngine
             if (image) Show("texture", image.name + " " + texCoords, position, false);
         }
 
-        public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount)
-        {
-            return SelectionGrid(position, selected, Array.ConvertAll(texts, t => new GUIContent(t)), xCount, skin.button);
-        }
-
-        public static int SelectionGrid(Rect position, int selected, GUIContent[] contents, int xCount)
-        {
-            return SelectionGrid(position, selected, contents, xCount, skin.button);
-        }
-
-        public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style)
-        {
-            return SelectionGrid(position, selected, Array.ConvertAll(texts, t => new GUIContent(t)), xCount, style);
-        }
-
         // One press and release on a cell selects it.
         public static int SelectionGrid(Rect position, int selected, GUIContent[] contents, int xCount, GUIStyle style)
         {
@@ -482,7 +399,6 @@ namespace UnityEngine
                 Event.current.Use();
                 if (pressed >= 0 && enabled && pressed != selected)
                 {
-                    changed = true;
                     return pressed;
                 }
             }
@@ -492,11 +408,6 @@ namespace UnityEngine
         public static void DrawTexture(Rect position, Texture image)
         {
             DrawTexture(position, image, ScaleMode.StretchToFill, true);
-        }
-
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode)
-        {
-            DrawTexture(position, image, scaleMode, true);
         }
 
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend)

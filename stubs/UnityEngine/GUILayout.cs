@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public sealed class GUILayoutOption
     {
-        internal enum Kind { Width, MinWidth, MaxWidth, Height, MinHeight, MaxHeight, ExpandWidth, ExpandHeight }
+        internal enum Kind { Width, MinWidth, MaxWidth, MaxHeight, ExpandWidth, ExpandHeight }
 
         internal readonly Kind Type;
         internal readonly float Value;
@@ -36,15 +36,6 @@ namespace UnityEngine
             return Last;
         }
 
-        public static Rect GetRect(float width, float height, params GUILayoutOption[] options)
-        {
-            return GUILayout.Place(new Vector2(width, height), null, null, options);
-        }
-
-        public static Rect GetRect(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
-        {
-            return GUILayout.Place(style.CalcSize(content), style, content, options);
-        }
     }
 
     public static class GUILayout
@@ -89,9 +80,9 @@ namespace UnityEngine
             g.ContentHeight = g.Horizontal ? Math.Max(g.ContentHeight, height) : g.Cursor;
         }
 
-        private static float Limit(float value, GUILayoutOption[] options, GUILayoutOption.Kind min, GUILayoutOption.Kind max)
+        private static float Limit(float value, GUILayoutOption[] options, GUILayoutOption.Kind? min, GUILayoutOption.Kind max)
         {
-            var low = GUILayoutOption.Find(options, min);
+            var low = min.HasValue ? GUILayoutOption.Find(options, min.Value) : null;
             var high = GUILayoutOption.Find(options, max);
             if (high.HasValue) value = Math.Min(value, high.Value);
             if (low.HasValue) value = Math.Max(value, low.Value);
@@ -109,9 +100,8 @@ namespace UnityEngine
             // Wrapped text keeps within the room its row has left.
             if (style != null && style.wordWrap && !width.HasValue) w = Math.Max(0, Math.Min(w, RoomLeft(g)));
             w = Limit(w, options, GUILayoutOption.Kind.MinWidth, GUILayoutOption.Kind.MaxWidth);
-            var h = GUILayoutOption.Find(options, GUILayoutOption.Kind.Height)
-                    ?? (style != null && content != null && style.wordWrap ? style.CalcHeight(content, w) : size.y);
-            h = Limit(h, options, GUILayoutOption.Kind.MinHeight, GUILayoutOption.Kind.MaxHeight);
+            var h = style != null && content != null && style.wordWrap ? style.CalcHeight(content, w) : size.y;
+            h = Limit(h, options, null, GUILayoutOption.Kind.MaxHeight);
             var p = Next(g);
             Advance(g, w, h);
             return GUILayoutUtility.Last = new Rect(p.x, p.y, w, h);
@@ -135,22 +125,18 @@ namespace UnityEngine
         {
             var g = Groups.Count > 1 ? Groups.Pop() : Top;
             var w = Limit(g.Width ?? g.ContentWidth, g.Options, GUILayoutOption.Kind.MinWidth, GUILayoutOption.Kind.MaxWidth);
-            var h = Limit(g.Height ?? g.ContentHeight, g.Options, GUILayoutOption.Kind.MinHeight, GUILayoutOption.Kind.MaxHeight);
+            var h = Limit(g.Height ?? g.ContentHeight, g.Options, null, GUILayoutOption.Kind.MaxHeight);
             Advance(Top, w, h);
             GUILayoutUtility.Last = new Rect(g.X, g.Y, w, h);
             return g;
         }
 
         public static void BeginHorizontal(params GUILayoutOption[] options) { BeginGroup(true, options); }
-        public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) { BeginGroup(true, options); }
         public static void EndHorizontal() { EndGroup(); }
         public static void BeginVertical(params GUILayoutOption[] options) { BeginGroup(false, options); }
-        public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { BeginGroup(false, options); }
         public static void EndVertical() { EndGroup(); }
 
         public static void BeginArea(Rect screenRect) { BeginArea(screenRect, GUIStyle.none); }
-        public static void BeginArea(Rect screenRect, string text) { BeginArea(screenRect, GUIStyle.none); }
-
         public static void BeginArea(Rect screenRect, GUIStyle style)
         {
             var rect = GUI.ToScreen(screenRect);
@@ -195,30 +181,15 @@ namespace UnityEngine
             GUI.PopClip();
         }
 
-        public static void Space(float pixels)
-        {
-            Advance(Top, Top.Horizontal ? pixels : 0, Top.Horizontal ? 0 : pixels);
-        }
-
         public static void FlexibleSpace()
         {
         }
 
         public static void Label(string text, params GUILayoutOption[] options) { Label(GUIContent.Temp(text), GUI.skin.label, options); }
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { Label(GUIContent.Temp(text), style, options); }
-        public static void Label(GUIContent content, params GUILayoutOption[] options) { Label(content, GUI.skin.label, options); }
-
         public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
         {
             GUI.Label(Place(style.CalcSize(content), style, content, options), content, style);
-        }
-
-        public static void Box(string text, params GUILayoutOption[] options) { Box(GUIContent.Temp(text), GUI.skin.box, options); }
-        public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { Box(GUIContent.Temp(text), style, options); }
-
-        public static void Box(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
-        {
-            GUI.Box(Place(style.CalcSize(content), style, content, options), content, style);
         }
 
         public static bool Button(string text, params GUILayoutOption[] options) { return Button(GUIContent.Temp(text), GUI.skin.button, options); }
@@ -231,18 +202,12 @@ namespace UnityEngine
         }
 
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return Toggle(value, GUIContent.Temp(text), GUI.skin.toggle, options); }
-        public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return Toggle(value, GUIContent.Temp(text), style, options); }
-        public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) { return Toggle(value, content, GUI.skin.toggle, options); }
-
         public static bool Toggle(bool value, GUIContent content, GUIStyle style, params GUILayoutOption[] options)
         {
             return GUI.Toggle(Place(style.CalcSize(content), style, null, options), value, content, style);
         }
 
-        public static string TextField(string text, params GUILayoutOption[] options) { return TextField(text, -1, GUI.skin.textField, options); }
         public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return TextField(text, maxLength, GUI.skin.textField, options); }
-        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return TextField(text, -1, style, options); }
-
         public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] options)
         {
             return GUI.TextField(Place(style.CalcSize(GUIContent.Temp(text)), style, null, options), text, maxLength, style);
@@ -263,10 +228,8 @@ namespace UnityEngine
         public static GUILayoutOption Width(float width) { return new GUILayoutOption(GUILayoutOption.Kind.Width, width); }
         public static GUILayoutOption MinWidth(float minWidth) { return new GUILayoutOption(GUILayoutOption.Kind.MinWidth, minWidth); }
         public static GUILayoutOption MaxWidth(float maxWidth) { return new GUILayoutOption(GUILayoutOption.Kind.MaxWidth, maxWidth); }
-        public static GUILayoutOption Height(float height) { return new GUILayoutOption(GUILayoutOption.Kind.Height, height); }
-        public static GUILayoutOption MinHeight(float minHeight) { return new GUILayoutOption(GUILayoutOption.Kind.MinHeight, minHeight); }
         public static GUILayoutOption MaxHeight(float maxHeight) { return new GUILayoutOption(GUILayoutOption.Kind.MaxHeight, maxHeight); }
-        public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(GUILayoutOption.Kind.ExpandWidth, expand ? 1 : 0); }
         public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption(GUILayoutOption.Kind.ExpandHeight, expand ? 1 : 0); }
+        public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(GUILayoutOption.Kind.ExpandWidth, expand ? 1 : 0); }
     }
 }

@@ -45,8 +45,6 @@ namespace UnityEngine
         public EventType type { get; set; }
         public Vector2 delta { get; set; }
         public int button { get; set; }
-        public int clickCount { get; set; }
-        public char character { get; set; }
 
         public bool isMouse
         {
@@ -143,10 +141,8 @@ namespace UnityEngine
         public const int LineHeight = 16;
         private static readonly Regex Tags = new Regex("</?(b|i|size|color|material|quad)(=[^>]*)?>");
 
-        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(),
-            focused = new GUIStyleState(), onNormal = new GUIStyleState(), onHover = new GUIStyleState(),
-            onActive = new GUIStyleState(), onFocused = new GUIStyleState();
-        public RectOffset padding = new RectOffset(), margin = new RectOffset(), border = new RectOffset(), overflow = new RectOffset();
+        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), onHover = new GUIStyleState();
+        public RectOffset padding = new RectOffset();
 
         public GUIStyle()
         {
@@ -161,15 +157,13 @@ namespace UnityEngine
             normal = other.normal;
             hover = other.hover;
             active = other.active;
-            onNormal = other.onNormal;
+            onHover = other.onHover;
             padding = new RectOffset(other.padding.left, other.padding.right, other.padding.top, other.padding.bottom);
-            margin = other.margin;
             fontSize = other.fontSize;
             fontStyle = other.fontStyle;
             fixedWidth = other.fixedWidth;
             fixedHeight = other.fixedHeight;
             stretchWidth = other.stretchWidth;
-            stretchHeight = other.stretchHeight;
             wordWrap = other.wordWrap;
             richText = other.richText;
             alignment = other.alignment;
@@ -190,11 +184,9 @@ namespace UnityEngine
         public float fixedWidth { get; set; }
         public float fixedHeight { get; set; }
         public bool stretchWidth { get; set; }
-        public bool stretchHeight { get; set; }
         public bool wordWrap { get; set; }
         public bool richText { get; set; }
         public TextAnchor alignment { get; set; }
-        public Vector2 contentOffset { get; set; }
 
         // A style named as a string is looked up in the current skin, as Unity does.
         public static implicit operator GUIStyle(string name)

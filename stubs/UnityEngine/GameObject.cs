@@ -9,13 +9,8 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> Components = new List<Component>();
-        internal bool KeepOnLoad;
         internal readonly bool IsPrefab;
         private bool _active = true;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name, params Type[] components) : this(name, false, components)
         {

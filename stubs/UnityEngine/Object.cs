@@ -52,17 +52,6 @@ namespace UnityEngine
             return Engine.Instantiate(original);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Engine.Instantiate(original);
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-            var go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
-            if (go != null) go.KeepOnLoad = true;
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             return (T)FindObjectOfType(typeof(T));

@@ -3,9 +3,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random _random = new System.Random();
-
-        public static int seed { set { _random = new System.Random(value); } }
+        private static readonly System.Random _random = new System.Random();
 
         // The maximum is excluded; an empty range gives the minimum.
         public static int Range(int min, int max)
@@ -18,7 +16,5 @@ namespace UnityEngine
         {
             return min + (float)_random.NextDouble() * (max - min);
         }
-
-        public static float value { get { return (float)_random.NextDouble(); } }
     }
 }

@@ -102,7 +102,7 @@ namespace UnityEngine.Host
                 if (sprite.enabled && sprite.gameObject.activeInHierarchy) TextScreen.AddSprite(sprite);
             RunGui(new Event { type = EventType.Layout });
             if (input != null && input.Mouse != EventType.Ignore)
-                RunGui(new Event { type = input.Mouse, screenPosition = input.Point, delta = input.Delta, clickCount = 1 });
+                RunGui(new Event { type = input.Mouse, screenPosition = input.Point, delta = input.Delta });
             if (input != null && input.Typed != null)
                 RunGui(new Event { type = EventType.KeyDown, Typed = input.Typed });
             RunGui(new Event { type = EventType.Repaint });
@@ -126,9 +126,7 @@ namespace UnityEngine.Host
 
         private static void ApplyInput(FrameInput input)
         {
-            UnityEngine.Input.MouseDown = input != null && input.Mouse == EventType.MouseDown;
             UnityEngine.Input.MouseUp = input != null && input.Mouse == EventType.MouseUp;
-            UnityEngine.Input.MouseHeld = UnityEngine.Input.MouseDown || (UnityEngine.Input.MouseHeld && !UnityEngine.Input.MouseUp);
             if (input != null) UnityEngine.Input.mousePosition = new Vector3(input.Point.x, Screen.height - input.Point.y, 0);
             if (input == null || input.Touch == null)
             {
@@ -144,8 +142,7 @@ namespace UnityEngine.Host
                         phase = input.Touch.Value,
                         position = new Vector2(input.Point.x, Screen.height - input.Point.y),
                         deltaPosition = new Vector2(input.Point.x - last.x, last.y - input.Point.y),
-                        deltaTime = Time.deltaTime,
-                        tapCount = 1
+                        deltaTime = Time.deltaTime
                     }
                 };
             }
@@ -187,7 +184,7 @@ namespace UnityEngine.Host
                 return;
             }
             foreach (var go in Objects.ToArray())
-                if (!go.KeepOnLoad) DestroyNow(go);
+                if ((go.hideFlags & HideFlags.DontSave) == 0) DestroyNow(go);
             SceneName = name;
             _loadedFrame = Time.frameCount;
             SceneIndex = SceneNames.IndexOf(name);
