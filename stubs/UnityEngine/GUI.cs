@@ -37,7 +37,8 @@ namespace UnityEngine
         public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
         {
             var pivot = pivotPoint + GUI.Origin;
-            GUI.matrix = Matrix4x4.Translate(pivot) * Matrix4x4.RotateZ(angle) * Matrix4x4.Translate(-pivot) * GUI.matrix;
+            GUI.matrix = Matrix4x4.TRS(pivot, Quaternion.Euler(0, 0, angle), Vector3.one)
+                         * Matrix4x4.TRS(-pivot, Quaternion.identity, Vector3.one) * GUI.matrix;
         }
     }
 

@@ -154,7 +154,7 @@ namespace UnityEngine
         public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
     }
 
-    // Column-major 4x4 matrix, as GUI.matrix uses it: translation and rotation about z.
+    // Column-major 4x4 matrix, as GUI.matrix uses it.
     public struct Matrix4x4
     {
         private float[] _m;
@@ -219,26 +219,6 @@ namespace UnityEngine
             m[0, 3] = position.x;
             m[1, 3] = position.y;
             m[2, 3] = position.z;
-            return m;
-        }
-
-        internal static Matrix4x4 Translate(Vector3 v)
-        {
-            var m = identity;
-            m[0, 3] = v.x;
-            m[1, 3] = v.y;
-            m[2, 3] = v.z;
-            return m;
-        }
-
-        internal static Matrix4x4 RotateZ(float degrees)
-        {
-            var m = identity;
-            var rad = degrees * Math.PI / 180;
-            m[0, 0] = (float)Math.Cos(rad);
-            m[0, 1] = -(float)Math.Sin(rad);
-            m[1, 0] = (float)Math.Sin(rad);
-            m[1, 1] = (float)Math.Cos(rad);
             return m;
         }
     }
