@@ -21,6 +21,25 @@ public class BattlePageTests : ScreenTest
         Assert.Equal(Page.NewBattle, Game.CurrentPage);
     }
 
+    // Both teams and the middle column lie within the screen; the log wraps between them.
+    [Fact]
+    public void BothTeamsShareTheRow()
+    {
+        Create("Вася");
+        Arm("Пейнтбольный маркер");
+        Click("Бой");
+        for (int step = 0; step < 3; step++)
+        {
+            Click(step == 0 ? "Начать бой" : "Сделать ход");
+            var red = Entry("Красные").Rect.Value;
+            var blue = Entry("Синие").Rect.Value;
+            var log = TextScreen.Entries.Last(e => e.Kind == "label" && e.Rect.Value.x > red.x && e.Rect.Value.x < blue.x).Rect.Value;
+            Assert.Equal(0, red.x);
+            Assert.True(log.x >= red.x + 120 && log.xMax <= blue.x && blue.x + 120 <= 800, Screen);
+            Assert.Contains(TextScreen.Entries, e => e.Kind == "label" && e.Rect.Value.x == blue.x && e.Text.Contains("HP:"));
+        }
+    }
+
     [Fact]
     public void ABattleIsFoughtToItsEnd()
     {

@@ -1,6 +1,7 @@
 // A stand-in for the Unity engine, written for this project: automatic layout, done as the calls come.
 // Rows place controls at their own size from left to right; columns of a known width stretch them to it.
-// Flexible space takes no room. A scroll view shows, and takes clicks for, only what lies in its view.
+// Flexible space takes no room. Wrapped text in a row leaves the room that the row's later children took
+// in the last pass, as Unity lays out before it draws. A scroll view shows, and takes clicks for, only what lies in its view.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,15 +50,18 @@ namespace UnityEngine
             public float Cursor, ContentWidth, ContentHeight;
             public GUILayoutOption[] Options;
             public int ScrollIndex = -1;
+            public int Row;
+            public List<float> Taken = new List<float>();
         }
 
         private static readonly Stack<Group> Groups = new Stack<Group>();
         private static readonly Dictionary<int, Vector2> ScrollContent = new Dictionary<int, Vector2>();
-        private static int _scrollViews;
+        private static readonly Dictionary<int, List<float>> RowTaken = new Dictionary<int, List<float>>();
+        private static int _scrollViews, _rows;
 
         internal static void NewEvent()
         {
-            _scrollViews = 0;
+            _scrollViews = _rows = 0;
         }
 
         internal static void BeginPass()
@@ -76,6 +80,7 @@ namespace UnityEngine
         private static void Advance(Group g, float width, float height)
         {
             g.Cursor += g.Horizontal ? width : height;
+            g.Taken.Add(width);
             g.ContentWidth = g.Horizontal ? g.Cursor : Math.Max(g.ContentWidth, width);
             g.ContentHeight = g.Horizontal ? Math.Max(g.ContentHeight, height) : g.Cursor;
         }
@@ -109,7 +114,9 @@ namespace UnityEngine
 
         private static float RoomLeft(Group g)
         {
-            return g.Horizontal ? g.Room - g.Cursor : g.Room;
+            List<float> last;
+            var later = g.Horizontal && RowTaken.TryGetValue(g.Row, out last) ? last.Skip(g.Taken.Count + 1).Sum() : 0;
+            return g.Horizontal ? g.Room - g.Cursor - later : g.Room;
         }
 
         private static void BeginGroup(bool horizontal, GUILayoutOption[] options)
@@ -118,12 +125,13 @@ namespace UnityEngine
             var p = Next(parent);
             var width = GUILayoutOption.Find(options, GUILayoutOption.Kind.Width)
                         ?? (!parent.Horizontal && parent.Width.HasValue ? parent.Width : null);
-            Groups.Push(new Group { Horizontal = horizontal, X = p.x, Y = p.y, Width = width, Room = width ?? RoomLeft(parent), Options = options });
+            Groups.Push(new Group { Horizontal = horizontal, X = p.x, Y = p.y, Width = width, Room = width ?? RoomLeft(parent), Options = options, Row = horizontal ? _rows++ : 0 });
         }
 
         private static Group EndGroup()
         {
             var g = Groups.Count > 1 ? Groups.Pop() : Top;
+            if (g.Horizontal) RowTaken[g.Row] = g.Taken;
             var w = Limit(g.Width ?? g.ContentWidth, g.Options, GUILayoutOption.Kind.MinWidth, GUILayoutOption.Kind.MaxWidth);
             var h = Limit(g.Height ?? g.ContentHeight, g.Options, null, GUILayoutOption.Kind.MaxHeight);
             Advance(Top, w, h);

@@ -105,6 +105,8 @@ namespace UnityEngine.Host
                 RunGui(new Event { type = input.Mouse, screenPosition = input.Point, delta = input.Delta });
             if (input != null && input.Typed != null)
                 RunGui(new Event { type = EventType.KeyDown, Typed = input.Typed });
+            // As in Unity, a Layout pass comes before the Repaint too, once input may have changed what is drawn.
+            if (input != null && (input.Mouse != EventType.Ignore || input.Typed != null)) RunGui(new Event { type = EventType.Layout });
             RunGui(new Event { type = EventType.Repaint });
             foreach (var text in Live<GUIText>()) TextScreen.AddText(text);
             TextScreen.End();
