@@ -84,34 +84,79 @@ public class XGUILibraryTests : GameTest
         Assert.True(TextScreen.Entries.Where(e => e.Text == "Образец").All(e => e.Rect.ToString() == "50,60 120x40"));
     }
 
+    // The turned button is drawn, and pressed, where the matrix puts it.
     [Fact]
     public void TheRotationSetterTurnsItsContainer()
     {
         XGUIButton button = null;
+        var presses = 0;
         Scene(root =>
         {
             button = Add<XGUIButton>(root, "Поворот", 100, 100, 200, 40);
             button.gameObject.AddComponent<XGUISetterRotation>().rotationAngle = 90;
+            button.onButtonPressed = () => presses++;
         });
         Player.Run();
         var settings = button.containerSettings.rotationSettings;
         Assert.True(settings.useRotation);
         Assert.Equal(90, settings.rotationAngle);
         Assert.Equal("180,20 40x200", At("Поворот").ToString());
+        Player.Tap(120, 120);
+        Assert.Equal(0, presses);
+        Player.Tap(200, 60);
+        Assert.Equal(1, presses);
+    }
+
+    [Fact]
+    public void AnOwnerDropsADestroyedChild()
+    {
+        XGUIWindow window = null;
+        XGUILabel gone = null;
+        Scene(root =>
+        {
+            window = Add<XGUIWindow>(root, "Окно", 0, 0, 300, 200);
+            gone = Add<XGUILabel>(window.transform, "Уйду", 10, 30);
+            Add<XGUILabel>(window.transform, "Останусь", 10, 60);
+        });
+        UnityEngine.Object.Destroy(gone.gameObject);
+        Player.Wait(2);
+        Assert.DoesNotContain(TextScreen.Entries, e => e.Text == "Уйду");
+        Assert.Single(window.containers);
+    }
+
+    // Checked once a frame, in the window's Layout event, with the pointer where the last input left it.
+    [Fact]
+    public void MouseOverIsSeenInsideAWindow()
+    {
+        XGUIButton button = null;
+        Scene(root =>
+        {
+            var window = Add<XGUIWindow>(root, "Окно", 0, 0, 300, 200);
+            button = Add<XGUIButton>(window.transform, "Над", 10, 30);
+            button.containerSettings.checkForMouseOver = true;
+        });
+        Player.Tap(50, 45);
+        Assert.True(XGUIGlobal.MouseOverGUI);
+        Assert.Same(button, XGUIGlobal.MouseOverXGUIContainer);
+        Player.Wait(5);
+        Assert.True(XGUIGlobal.MouseOverGUI);
     }
 
     [Fact]
     public void TheMessageButtonSendsItsMessages()
     {
         Receiver receiver = null;
+        GameObject gone = null;
         Scene(root =>
         {
             receiver = new GameObject("Получатель").AddComponent<Receiver>();
+            gone = new GameObject("Ушедший", typeof(Receiver));
             var button = Add<XGUIButtonUnityMessage>(root, "Сообщить", 10, 10);
             button.unityMessages = new[] { "Ping", "Ping" };
-            button.targetObjects = new[] { receiver.gameObject };
+            button.targetObjects = new[] { receiver.gameObject, gone };
             button.sendMessageOptions = SendMessageOptions.RequireReceiver;
         });
+        UnityEngine.Object.Destroy(gone);
         Player.Click("Сообщить");
         Assert.Equal(2, receiver.Calls);
         Assert.Empty(Engine.Errors);

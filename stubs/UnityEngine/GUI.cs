@@ -105,7 +105,7 @@ namespace UnityEngine
 
         private static bool Hit(Rect screenRect)
         {
-            var p = Event.current.screenPosition;
+            var p = Event.current.pointer;
             return screenRect.Contains(p) && Area.Contains(p);
         }
 
@@ -270,7 +270,7 @@ namespace UnityEngine
             if (pressed) GUIUtility.hotControl = id;
             if (pressed || (e.type == EventType.MouseDrag && GUIUtility.hotControl == id))
             {
-                var along = horizontal ? (e.screenPosition.x - screenRect.x) / screenRect.width : (e.screenPosition.y - screenRect.y) / screenRect.height;
+                var along = horizontal ? (e.pointer.x - screenRect.x) / screenRect.width : (e.pointer.y - screenRect.y) / screenRect.height;
                 value = start + Mathf.Clamp01(along) * (end - start);
                 e.Use();
             }
@@ -343,7 +343,7 @@ namespace UnityEngine
             switch (e.type)
             {
                 case EventType.MouseDown:
-                    if (enabled && Area.Contains(e.screenPosition))
+                    if (enabled && Area.Contains(e.pointer))
                     {
                         GUIUtility.hotControl = id;
                         _dragWindowId = id;
@@ -370,7 +370,8 @@ namespace UnityEngine
 
         public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend)
         {
-            if (image) Show("texture", image.name + " " + texCoords, position, false);
+            if (image) Show("texture", string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1:0.###},{2:0.###} {3:0.###}x{4:0.###}", image.name,
+                                                     texCoords.x, texCoords.y, texCoords.width, texCoords.height), position, false);
         }
 
         // One press and release on a cell selects it.

@@ -1,7 +1,8 @@
 // A stand-in for the Unity engine, written for this project: automatic layout, done as the calls come.
 // Rows place controls at their own size from left to right; columns of a known width stretch them to it.
-// Flexible space takes no room. Wrapped text in a row leaves the room that the row's later children took
-// in the last pass, as Unity lays out before it draws. A scroll view shows, and takes clicks for, only what lies in its view.
+// Flexible space takes no room. A scroll view shows, and takes clicks for, only what lies in its view.
+// Wrapped text in a row leaves the room that the row's later children took in the last pass, as Unity
+// lays out before it draws.
 using System;
 using System.Collections.Generic;
 using System.Linq;

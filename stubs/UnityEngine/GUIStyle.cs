@@ -54,8 +54,18 @@ namespace UnityEngine
         // In the coordinates of the current GUI group, as Unity gives it.
         public Vector2 mousePosition
         {
-            get { return screenPosition - GUI.Origin; }
-            set { screenPosition = value + GUI.Origin; }
+            get { return pointer - GUI.Origin; }
+        }
+
+        // The pointer through the inverse of GUI.matrix, so that a control answers where it is drawn.
+        internal Vector2 pointer
+        {
+            get
+            {
+                var m = GUI.matrix;
+                float x = screenPosition.x - m[0, 3], y = screenPosition.y - m[1, 3], det = m[0, 0] * m[1, 1] - m[0, 1] * m[1, 0];
+                return new Vector2((m[1, 1] * x - m[0, 1] * y) / det, (m[0, 0] * y - m[1, 0] * x) / det);
+            }
         }
 
         public void Use()

@@ -29,10 +29,30 @@ namespace UnityEngine
         public string name { get; set; }
         public HideFlags hideFlags { get; set; }
 
-        // A destroyed object, like a missing one, counts as false.
+        // A destroyed object, like a missing one, counts as false and equals null.
         public static implicit operator bool(Object o)
         {
             return !ReferenceEquals(o, null) && !o.Destroyed;
+        }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            return ReferenceEquals(a, b) || (!a && !b);
+        }
+
+        public static bool operator !=(Object a, Object b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object other)
+        {
+            return this == other as Object;
+        }
+
+        public override int GetHashCode()
+        {
+            return _id;
         }
 
         // Destroyed at the end of the frame.

@@ -72,6 +72,7 @@ namespace UnityEngine.Host
             Time.time = 0;
             Time.frameCount = 0;
             GUIUtility.hotControl = GUIUtility.keyboardControl = 0;
+            UnityEngine.Input.mousePosition = new Vector3(0, Screen.height, 0);
             LoadScene(scene);
         }
 
@@ -102,7 +103,7 @@ namespace UnityEngine.Host
                 if (sprite.enabled && sprite.gameObject.activeInHierarchy) TextScreen.AddSprite(sprite);
             RunGui(new Event { type = EventType.Layout });
             if (input != null && input.Mouse != EventType.Ignore)
-                RunGui(new Event { type = input.Mouse, screenPosition = input.Point, delta = input.Delta });
+                RunGui(new Event { type = input.Mouse, delta = input.Delta });
             if (input != null && input.Typed != null)
                 RunGui(new Event { type = EventType.KeyDown, Typed = input.Typed });
             // As in Unity, a Layout pass comes before the Repaint too, once input may have changed what is drawn.
@@ -151,8 +152,10 @@ namespace UnityEngine.Host
             _lastInput = input;
         }
 
+        // Every event carries the pointer where the last input left it.
         private static void RunGui(Event e)
         {
+            e.screenPosition = new Vector2(UnityEngine.Input.mousePosition.x, Screen.height - UnityEngine.Input.mousePosition.y);
             foreach (var b in Live<MonoBehaviour>())
             {
                 if (FindMessage(b.GetType(), "OnGUI", 0) == null || (e.type == EventType.Layout && !b.useGUILayout)) continue;
