@@ -200,6 +200,30 @@ public class XGUILibraryTests : GameTest
         Assert.Empty(Engine.Errors);
     }
 
+    // A 400x300 texture on a 100x100 box: the point (350 + 100u, 250 + 100v) lies at texture coordinate (u, v).
+    [Fact]
+    public void The3DScreensPointerGivesTheButtonUnderItItsOverLook()
+    {
+        Scene(root =>
+        {
+            _root.settings3D.renderToTexture = true;
+            _root.settings3D.position = new RectLayouted { width = new floatLayouted { value = 50, inPercents = true }, height = new floatLayouted { value = 50, inPercents = true } };
+            Add<XGUIButton>(root, "Кнопка", 80, 36);
+            var camera = new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" };
+            camera.camera.orthographicSize = 300;
+            camera.transform.position = new Vector3(0, 0, -10);
+            var screen = new GameObject("Экран", typeof(BoxCollider)).AddComponent<XGUI3DScreen>();
+            screen.GetComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+            screen.xGuiOnGuiController = _root;
+            screen.materialWithRenderTexture = new Material("screen");
+        });
+        Player.Tap(380, 265);
+        Assert.Equal("box", TextScreen.Entries.Single(e => e.Text == "Кнопка").Kind);
+        Player.Tap(430, 330);
+        Assert.Equal("button", TextScreen.Entries.Single(e => e.Text == "Кнопка").Kind);
+        Assert.Empty(Engine.Errors);
+    }
+
     [Fact]
     public void AnchorsPlaceWithinTheOwner()
     {

@@ -133,6 +133,14 @@ namespace UnityEngine
             return gameObject.GetComponents<T>();
         }
 
+        // This object's components of the type, then its children's, of active objects only.
+        public T[] GetComponentsInChildren<T>() where T : Component
+        {
+            var list = new List<T>(gameObject.activeInHierarchy ? GetComponents<T>() : new T[0]);
+            foreach (var child in transform.Children) list.AddRange(child.GetComponentsInChildren<T>());
+            return list.ToArray();
+        }
+
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             gameObject.SendMessage(methodName, value, options);

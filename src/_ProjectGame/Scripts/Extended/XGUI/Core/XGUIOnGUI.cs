@@ -148,6 +148,20 @@ public class XGUIOnGUI : MonoBehaviour {
     void EditorOnGUI()
     {
     }
+
+    /// <summary>
+    /// Sent by XGUI3DScreen with the pointer's texture coordinate; the buttons under it get OnButtonOver3D
+    /// </summary>
+    void MouseOver3DScreen(Vector2 textureCoord)
+    {
+        if(!settings3D.renderTexture) return;
+        Vector2 point = new Vector2(textureCoord.x * settings3D.renderTexture.width, textureCoord.y * settings3D.renderTexture.height);
+        foreach(var button in GetComponentsInChildren<XGUIButton>())
+        {
+            if(button.containerSettings.GetLastCalculatedPosition().Contains(point))
+                button.SendMessage("OnButtonOver3D", null, SendMessageOptions.DontRequireReceiver);
+        }
+    }
     
     Rect GetRenderTextureScreenRect()
     {
