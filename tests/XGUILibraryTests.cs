@@ -28,6 +28,19 @@ public class XGUILibraryTests : GameTest
         return ExampleScene.Add<T>(parent, text, "button", anchor, x, y, width, height);
     }
 
+    // A 100x100 box at the middle of an 800x600 screen, showing the root's render texture.
+    private static XGUI3DScreen Screen3D()
+    {
+        var camera = new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" };
+        camera.camera.orthographicSize = 300;
+        camera.transform.position = new Vector3(0, 0, -10);
+        var screen = new GameObject("Экран", typeof(BoxCollider)).AddComponent<XGUI3DScreen>();
+        screen.GetComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+        screen.xGuiOnGuiController = _root;
+        screen.materialWithRenderTexture = new Material("screen");
+        return screen;
+    }
+
     private static Rect At(string text)
     {
         return TextScreen.Entries.First(e => e.Text == text).Rect.Value;
@@ -183,13 +196,7 @@ public class XGUILibraryTests : GameTest
         {
             _root.settings3D.renderToTexture = true;
             Add<XGUIButton>(root, "На экране", 0, 0);
-            var camera = new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" };
-            camera.camera.orthographicSize = 300;
-            camera.transform.position = new Vector3(0, 0, -10);
-            screen = new GameObject("Экран", typeof(BoxCollider)).AddComponent<XGUI3DScreen>();
-            screen.GetComponent<BoxCollider>().size = new Vector3(100, 100, 1);
-            screen.xGuiOnGuiController = _root;
-            screen.materialWithRenderTexture = new Material("screen");
+            screen = Screen3D();
         });
         Player.Tap(400, 300);
         var texture = _root.settings3D.renderTexture;
@@ -209,13 +216,7 @@ public class XGUILibraryTests : GameTest
             _root.settings3D.renderToTexture = true;
             _root.settings3D.position = new RectLayouted { width = new floatLayouted { value = 50, inPercents = true }, height = new floatLayouted { value = 50, inPercents = true } };
             Add<XGUIButton>(root, "Кнопка", 80, 36);
-            var camera = new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" };
-            camera.camera.orthographicSize = 300;
-            camera.transform.position = new Vector3(0, 0, -10);
-            var screen = new GameObject("Экран", typeof(BoxCollider)).AddComponent<XGUI3DScreen>();
-            screen.GetComponent<BoxCollider>().size = new Vector3(100, 100, 1);
-            screen.xGuiOnGuiController = _root;
-            screen.materialWithRenderTexture = new Material("screen");
+            Screen3D();
         });
         Player.Tap(380, 265);
         Assert.Equal("box", TextScreen.Entries.Single(e => e.Text == "Кнопка").Kind);
