@@ -175,17 +175,50 @@ public class XGUILibraryTests : GameTest
         Assert.Empty(Engine.Errors);
     }
 
+    // Pixel-perfect, the texture repeats at its own size; else it spans the rect as often as its tiling says.
+    // Children are drawn, and pressed, inside the material's rect, with or without a texture.
     [Fact]
-    public void TheMaterialDrawsItsQuad()
+    public void TheMaterialDrawsItsQuadAndItsChildren()
     {
+        var presses = 0;
         Scene(root =>
         {
             var material = Add<XGUIMaterial>(root, "", 20, 30, 64, 32);
             material.material = new Material("blank") { mainTexture = new Texture2D(16, 16) { name = "Узор" } };
+            Add<XGUIButton>(material.transform, "Внутри", 5, 5, 40, 20).onButtonPressed = () => presses++;
+            var tiled = Add<XGUIMaterial>(root, "", 100, 30, 64, 32);
+            tiled.material = material.material;
+            tiled.pixelPerfect = false;
+            tiled.tilingX = 3;
+            var bare = Add<XGUIMaterial>(root, "", 200, 30, 64, 32);
+            bare.material = new Material("blank");
+            Add<XGUILabel>(bare.transform, "Без текстуры", 5, 5);
         });
-        var quad = TextScreen.Entries.Single(e => e.Kind == "quad");
-        Assert.Equal("Узор", quad.Text);
-        Assert.Equal("20,30 64x32", quad.Rect.ToString());
+        var quads = TextScreen.Entries.Where(e => e.Kind == "quad").ToList();
+        Assert.Equal(new[] { "Узор 4x2", "Узор 3x1" }, quads.Select(q => q.Text));
+        Assert.Equal("20,30 64x32", quads[0].Rect.ToString());
+        Assert.Equal("25,35 40x20", At("Внутри").ToString());
+        Player.Tap(45, 45);
+        Assert.Equal(1, presses);
+        Assert.Equal("205,35 100x30", At("Без текстуры").ToString());
+    }
+
+    // A press taken out of the button lets go of the mouse, so the other controls answer again.
+    [Fact]
+    public void AButtonReleasedOutsideLetsGoOfTheMouse()
+    {
+        int inList = 0, other = 0;
+        Scene(root =>
+        {
+            var listed = Add<XGUIButton>(root, "В списке", 10, 10);
+            listed.drawInsideScrollView = true;
+            listed.onButtonPressed = () => inList++;
+            Add<XGUIButton>(root, "Другая", 10, 100).onButtonPressed = () => other++;
+        });
+        Player.Drag(60, 25, 300, 300);
+        Player.Click("Другая");
+        Assert.Equal(0, inList);
+        Assert.Equal(1, other);
     }
 
     [Fact]

@@ -66,12 +66,16 @@ public class XGUIExampleTests : GameTest
         Player.Type(3, "12x");
         Assert.Equal(string.Empty, number.guiContent.text);
         Assert.Equal(42, number.fieldValue);
+        Player.Type(3, "-");
+        Assert.Equal("-", number.guiContent.text);
 
         var real = Find<XGUIFloatField>();
         Player.Type(4, "3.14159");
         Assert.Equal(3.14159f, real.fieldValue, 5);
         Player.Type(4, "abc");
         Assert.Equal("3.14", real.guiContent.text);
+        Player.Type(4, "-");
+        Assert.Equal("-", real.guiContent.text);
 
         Player.Type(5, "secret");
         Assert.Equal("secret", Find<XGUIPasswordField>().guiContent.text);
@@ -97,8 +101,11 @@ public class XGUIExampleTests : GameTest
     {
         Assert.Null(Entry("box", "Пункт 6"));
         Player.Drag(100, 580, 100, 450);
-        Assert.True(Find<XGUIScrollViewMobile>().scrollPosition.y > 50);
+        var dragged = Find<XGUIScrollViewMobile>().scrollPosition.y;
+        Assert.True(dragged > 50);
         Assert.NotNull(Entry("box", "Пункт 6"));
+        Player.Wait(30);
+        Assert.True(Find<XGUIScrollViewMobile>().scrollPosition.y > dragged, "the slide goes on the way of the drag");
 
         Player.Drag(300, 25, 400, 125);
         var window = Entry("window").Rect.Value;

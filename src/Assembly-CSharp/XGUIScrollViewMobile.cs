@@ -227,7 +227,7 @@ public class XGUIScrollViewMobile : XGUIScrollView
 		float speed = (this.slidingMode != XGUIScrollViewMobile.SlidingMode.vertical) ? (this._currentDelta.x * 1f / Time.deltaTime) : (this._currentDelta.y * 1f / Time.deltaTime);
 		if (this.slidingMode == XGUIScrollViewMobile.SlidingMode.vertical)
 		{
-			speed *= -1f;
+			speed *= 1f;
 		}
 		else
 		{

@@ -31,6 +31,7 @@ public class XGUITexture : XGUIContainer
 			{
 				if (this.containerSettings == null || !this.guiContent.image)
 				{
+					base.IterateContainers(current, this, true);
 					return;
 				}
 				GUI.DrawTexture(rect, this.guiContent.image, this.scaleMode, this.alphaBland, this.imageAspect);

@@ -148,7 +148,7 @@ namespace UnityEngine
         {
             var e = Event.current;
             var screenRect = ToScreen(local);
-            switch (e.type)
+            switch (e.GetTypeForControl(id))
             {
                 case EventType.MouseDown:
                     if (enabled && Hit(screenRect))

@@ -216,17 +216,19 @@ namespace UnityEngine
     {
         public const int QUADS = 7;
         private static readonly List<Vector3> Vertices = new List<Vector3>();
+        private static readonly List<Vector2> TexCoords = new List<Vector2>();
         private static UnityEngine.Color _color = UnityEngine.Color.white;
 
         public static void PushMatrix() { }
         public static void PopMatrix() { }
         public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
         public static void Color(UnityEngine.Color c) { _color = c; }
-        public static void TexCoord2(float x, float y) { }
+        public static void TexCoord2(float x, float y) { TexCoords.Add(new Vector2(x, y)); }
 
         public static void Begin(int mode)
         {
             Vertices.Clear();
+            TexCoords.Clear();
         }
 
         public static void Vertex3(float x, float y, float z)
@@ -234,7 +236,7 @@ namespace UnityEngine
             Vertices.Add(new Vector3(x, y, z));
         }
 
-        // Each four vertices make a quad, put on the screen with the material's texture.
+        // Each four vertices make a quad, put on the screen with the material's texture and how many times it spans it.
         public static void End()
         {
             for (int i = 0; i + 3 < Vertices.Count; i += 4)
@@ -243,9 +245,14 @@ namespace UnityEngine
                 float minX = quad.Min(v => v.x), minY = quad.Min(v => v.y);
                 var rect = new Rect(minX, minY, quad.Max(v => v.x) - minX, quad.Max(v => v.y) - minY);
                 var texture = Material.Active == null || Material.Active.mainTexture == null ? null : Material.Active.mainTexture.name;
+                var uv = TexCoords.Skip(i).Take(4).ToList();
+                if (texture != null && uv.Count == 4)
+                    texture += string.Format(System.Globalization.CultureInfo.InvariantCulture, " {0:0.###}x{1:0.###}",
+                                             uv.Max(c => c.x) - uv.Min(c => c.x), uv.Max(c => c.y) - uv.Min(c => c.y));
                 GUI.ShowAlpha("quad", texture, rect, _color.a);
             }
             Vertices.Clear();
+            TexCoords.Clear();
         }
     }
 

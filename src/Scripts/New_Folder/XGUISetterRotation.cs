@@ -10,8 +10,10 @@ public class XGUISetterRotation : XGUISetter {
 
 	public override void OnEnable () {
 		base.OnEnable ();
-		TargetContainer.containerSettings.rotationSettings.setter = this;
-		TargetContainer.containerSettings.rotationSettings.useRotation = true;
+		if (TargetContainer) {
+			TargetContainer.containerSettings.rotationSettings.setter = this;
+			TargetContainer.containerSettings.rotationSettings.useRotation = true;
+		}
 	}
 
 	public override void Init () {

@@ -401,7 +401,7 @@ public class XGUIContainer : MonoBehaviour
 
                 if (child.containerSettings != null && child.containerSettings.drawingOrder == 0)
                 {
-                    child.containerSettings.drawingOrder = containerSettings.drawingOrder + containers.Count - 1;
+                    child.containerSettings.drawingOrder = containerSettings.drawingOrder + containers.Count + 1;
                 }
                 containers.Add(child);
 
@@ -536,7 +536,7 @@ public class XGUIContainer : MonoBehaviour
         public Vector2 movePivotPoint;
         Matrix4x4 _currentMatrix = Matrix4x4.identity;
         Matrix4x4 _lastMatrix = Matrix4x4.identity;
-        int _lastCalculatedFrame;
+        int _lastCalculatedFrame = -1;
 
         public RotationSettings() { }
         public RotationSettings(RotationSettings copyFrom)
@@ -611,6 +611,7 @@ public class XGUIContainer : MonoBehaviour
                                                       rotationAngle), new Vector3(1, 1, 1)) *
                 Matrix4x4.TRS(-pivot, Quaternion.identity, new Vector3(1, 1, 1));
             _lastMatrix = GUI.matrix;
+            _lastCalculatedFrame = Time.renderedFrameCount;
         }
 
         public static Vector3 GetPosition(Matrix4x4 matrix)

@@ -21,7 +21,9 @@ public class XGUISetterCopyFrom : XGUISetter {
 	public override void OnEnable ()
 	{
 		base.OnEnable ();
-		TargetContainer.containerSettings.copySettingsFrom.setter = this;
+		if (TargetContainer) {
+			TargetContainer.containerSettings.copySettingsFrom.setter = this;
+		}
 	}
 
 	public override void Init ()

@@ -41,7 +41,7 @@ public class XGUIButton : XGUIContainer {
 				{
 					overStyle = new GUIStyle(tempStyle ?? GUI.skin.button);
 				}
-				overStyle.normal.background =	overStyle.active.background ?? overStyle.active.background;
+				overStyle.normal.background =	overStyle.hover.background ?? overStyle.active.background;
 				
 				GUI.Box(thisRect, guiContent, overStyle);
   			}
@@ -93,12 +93,12 @@ public class XGUIButton : XGUIContainer {
 			{
 				if(_buttonPressed == true)
 				{
+					_buttonPressed = false;
+					GUIUtility.hotControl = 0;
 					if(containerSettings.GetLastCalculatedPosition().Contains(current.mousePosition))
 					{
-						_buttonPressed = false;
 						if(onButtonPressed != null)
 							onButtonPressed();
-						GUIUtility.hotControl = 0;
 						current.Use();
 					}
 				}

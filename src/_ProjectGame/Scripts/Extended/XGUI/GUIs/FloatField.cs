@@ -45,7 +45,7 @@ public class XGUIFloatField : XGUITextField {
 				{
 					fieldValue = result;
 				}
-				else
+				else if(guiContent.text != "-")
 				{
 					guiContent.text = fieldValue.ToString(_strF + maxDigitsAfterDot);
 					
@@ -61,7 +61,7 @@ public class XGUIFloatField : XGUITextField {
 					{
 						fieldValue = result;
 					}
-					else
+					else if(guiContent.text != "-")
 					{
 						guiContent.text = fieldValue.ToString(_strF + maxDigitsAfterDot);
 						shadowSettings.shadowGuiContent.text = guiContent.text;

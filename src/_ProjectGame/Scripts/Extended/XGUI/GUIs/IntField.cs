@@ -43,7 +43,7 @@ public class XGUIIntField : XGUITextField {
 				{
 					fieldValue = result;
 				}
-				else
+				else if(guiContent.text != "-")
 				{
 					guiContent.text = string.Empty;
 				}

@@ -31,16 +31,20 @@ public class XGUIMaterial : XGUIContainer {
 			{
 				GUI.BeginGroup(thisRect);
 				
-				IterateContainers(current, this);
+				IterateContainers(current, this, false);
 				
 				GUI.EndGroup();
 				return;
 			}
 			
-			if(containerSettings == null || material.mainTexture == null) return;
+			if(containerSettings == null || material.mainTexture == null)
+			{
+				IterateContainers(current, this);
+				return;
+			}
 			
-			float texWidth = material.mainTexture.width;
-			float texHeight = material.mainTexture.height;
+			float texWidth = tilingX;
+			float texHeight = tilingY;
 			
 			if(pixelPerfect)
 			{
