@@ -758,7 +758,7 @@ public sealed class Items
 			else
 			{
 				text += Str.StartColored("#808080ff");
-				for (num = 0; num < 12; num++)
+				for (num = 0; item.Slots != null && num < item.Slots.Length; num++)
 				{
 					if (item.Slots[num] == Slot.Head)
 					{

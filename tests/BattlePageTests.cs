@@ -10,6 +10,14 @@ public class BattlePageTests : ScreenTest
         Controller.User.ItemEquip(0);
     }
 
+    // The target drop-down's button, first in the middle column; its text is the last pick, or "none".
+    private static void OpenDropDown()
+    {
+        var button = TextScreen.Entries.FirstOrDefault(e => e.Kind == "button" && e.Rect.Value.x >= 120 && e.Rect.Value.y > 24);
+        Assert.True(button != null, Screen);
+        Player.Click(button.Number);
+    }
+
     [Fact]
     public void EmptyHandsStartNoBattle()
     {
@@ -51,7 +59,7 @@ public class BattlePageTests : ScreenTest
         Shows("Начался бой");
 
         // The drop-down lists the enemies; the one picked becomes the target of both hands.
-        Click("none");
+        OpenDropDown();
         var options = TextScreen.Entries.Where(e => e.Kind == "option").ToList();
         Assert.Equal(15, options.Count);
         Assert.Null(TextScreen.Find("Сделать ход"));
@@ -77,6 +85,54 @@ public class BattlePageTests : ScreenTest
         Shows("Вася за нанесенные повреждения в");
         Assert.Null(TextScreen.Find("Сделать ход"));
         Assert.Equal(1, Controller.User.Victory + Controller.User.Defeat);
+        Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
+    }
+
+    // Two revolvers worn, the right one taken off: the left hand aims, and the dodge is there.
+    [Fact]
+    public void ALeftHandAloneAimsAndDodges()
+    {
+        Create("Вася");
+        for (int i = 0; i < 2; i++)
+        {
+            Controller.User.AddItem(Items.Lib.First(item => item != null && item.Name == "Ruger BeerCat 22lr").Id);
+            Controller.User.ItemEquip(0);
+        }
+        Controller.User.ItemFree((int)Slot.Handright);
+        Click("Бой");
+        Click("Начать бой");
+        Shows("Ruger BeerCat 22lr:");
+        Click("Стрелять правее");
+        Click("Отойти влево");
+        Assert.Equal((int)Move.Right, Controller.User.Shoot[0]);
+        Assert.Equal((int)Move.Left, Controller.User.Move);
+    }
+
+    // The last enemy picked, then one falls: the list is shorter, and the drop-down closes on a click beside it.
+    [Fact]
+    public void TheDropDownClosesOverAShorterList()
+    {
+        Create("Вася");
+        Controller.User.AddItem(Items.Lib.First(item => item != null && item.Name == "Пейнтбольный маркер").Id);
+        Controller.User.ItemEquip(0);
+        var shorter = false;
+        for (int battle = 0; battle < 5 && !shorter; battle++)
+        {
+            Click("Бой");
+            Click("Начать бой");
+            OpenDropDown();
+            Player.Click(TextScreen.Entries.Last(e => e.Kind == "option").Number);
+            for (int i = 0; i < 300 && !shorter && !Controller.User.IsDead && !Battle.BattleEnd; i++)
+            {
+                Player.Click("Сделать ход");
+                shorter = Battle.UserTargets.Count < 15 && !Controller.User.IsDead && !Battle.BattleEnd;
+            }
+        }
+        Assert.True(shorter, Screen);
+        OpenDropDown();
+        Assert.Contains(TextScreen.Entries, e => e.Kind == "option");
+        Player.Tap(790, 590);
+        Assert.DoesNotContain(TextScreen.Entries, e => e.Kind == "option");
         Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
     }
 }

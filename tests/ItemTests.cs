@@ -29,6 +29,14 @@ public class ItemTests : GameTest
     }
 
     [Fact]
+    public void TheOldDescriptionListsTheSlotsThereAre()
+    {
+        var text = Items.GetOldDescription(true, Named("Ruger BeerCat 22lr").Id);
+        Assert.Contains("можно взять в правую руку", text);
+        Assert.Contains("можно взять в левую руку", text);
+    }
+
+    [Fact]
     public void ShopListsSplitStateAndHiTech()
     {
         Assert.Contains(Named("Пистолет ТТ").Id, Items.Gos);

@@ -101,4 +101,24 @@ public class MapTests : ScreenTest
         Assert.Equal(2, PlayerPrefs.GetInt("MapObjectCount"));
         Assert.NotEqual(saved, PlayerPrefs.GetString("MapObject2"));
     }
+
+    // A dynamic object taken off the map frees its saved slot; the one saved after it still comes back.
+    [Fact]
+    public void ARemovedDynamicObjectLeavesTheOthers()
+    {
+        Player.Start("Map");
+        WalkTo(500, 0);
+        var first = PlayerPrefs.GetString("MapObject1");
+        Player.Start("Map");
+        WalkTo(500, 0);
+        MapObject found;
+        while ((found = Object.FindObjectOfType<MapObject>()).IsStatic) Object.DestroyImmediate(found.gameObject);
+        Assert.Equal(first, found.ObjectId);
+        Object.FindObjectOfType<MapController>().RemoveObject(found);
+        Assert.False(PlayerPrefs.HasKey("MapObject1"));
+
+        Player.Start("Map");
+        Assert.Single(TextScreen.Entries, e => e.Kind == "sprite" && e.Text == "Тайник(Clone)" && e.Place == "at 500,-150");
+        Assert.Empty(Engine.Errors);
+    }
 }

@@ -39,6 +39,20 @@ public class PlayerTests : GameTest
     }
 }
 
+public class LevelTests : GameTest
+{
+    // Each economic level asks for more experience than the one before it.
+    [Fact]
+    public void TheEconomicLevelsThresholdsRise()
+    {
+        Controller.Load("Вася", true, string.Empty);
+        var user = Controller.User;
+        user.Levels[1] = 20;
+        user.AddLevelsExp(1, 9000000);
+        Assert.Equal(20, user.Levels[1]);
+    }
+}
+
 public class InventoryTests : GameTest
 {
     private static int Id(string name)

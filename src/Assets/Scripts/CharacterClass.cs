@@ -153,6 +153,7 @@ public class Character
         Defense[3] += GetBonus(Bonus.Defense3);
         Defense[4] += GetBonus(Bonus.Defense4);
         Defense[5] += GetBonus(Bonus.Defense5);
+        Hide += GetBonus(Bonus.Hide);
 		
         for (int i = 0; i < 12; i++)        
 		{
@@ -169,7 +170,7 @@ public class Character
             Defense[3] += item.BonusDefense[3];
             Defense[4] += item.BonusDefense[4];
             Defense[5] += item.BonusDefense[5];
-            Hide += item.BonusHide + GetBonus(Bonus.Hide);
+            Hide += item.BonusHide;
             Teplo += item.BonusTeplo;
             Power += item.Power;
             Weight += item.Weight;
@@ -232,7 +233,7 @@ public class Character
     }
 	
 	public void SetRoundDamage(int hand, int team, int num, int value) {
-	    int key = hand * 1000 + team * 100 + num * 10;
+	    int key = hand * 1000 + team * 100 + num;
 	    if (_roundDamage.ContainsKey(key))
             _roundDamage[key] = value;
 	    else
@@ -240,7 +241,7 @@ public class Character
 	}
 	
     public int GetRoundDamage(int hand, int team, int num) {
-	    int key = hand * 1000 + team * 100 + num * 10;		
+	    int key = hand * 1000 + team * 100 + num;		
         return  _roundDamage.ContainsKey(key) ? (int)_roundDamage[key] : 0;
 	}
 	

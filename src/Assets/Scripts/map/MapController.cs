@@ -57,6 +57,7 @@ public class MapController : MonoBehaviour
                 id = _freeCells.Pop();
             }
             PlayerPrefs.SetString("MapObject" + id, mapObject.ObjectId);
+            _indexer.Add(id, mapObject.ObjectId);
         }
         PlayerPrefs.SetInt(mapObject.ObjectId, mapObject.IsVisible ? 1 : 0);
     }
@@ -67,7 +68,14 @@ public class MapController : MonoBehaviour
         PlayerPrefs.DeleteKey(mapObject.ObjectId);
         Destroy(mapObject.gameObject);
         if (mapObject.IsStatic) return;
-        _objectCount--;
+        foreach (var cell in _indexer)
+        {
+            if (cell.Value != mapObject.ObjectId) continue;
+            PlayerPrefs.DeleteKey("MapObject" + cell.Key);
+            _freeCells.Push(cell.Key);
+            _indexer.Remove(cell.Key);
+            break;
+        }
         PlayerPrefs.SetInt("MapObjectCount", _objectCount);
     }
 }

@@ -51,7 +51,7 @@ public sealed class BattlePage : IPage
             {
                 GUILayout.BeginHorizontal();
                 GUILayout.FlexibleSpace();
-                if (Controller.User.Slots[2] != null)
+                if (Controller.User.Slots[2] != null || Controller.User.Slots[1] != null)
                 {
 
                     if (Controller.User.Slots[2] != null)

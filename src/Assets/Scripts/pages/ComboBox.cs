@@ -60,7 +60,7 @@ public class ComboBox
 		    IsClickedComboButton = false;
             if (_selectedItemIndex > -1)
             {
-                _buttonContent = _comboBoxList[_selectedItemIndex];
+                _buttonContent = _comboBoxList[_selectedItemIndex > _comboBoxList.Length -1? 0 :_selectedItemIndex];
             }
         }
 

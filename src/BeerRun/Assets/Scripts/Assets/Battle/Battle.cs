@@ -74,7 +74,7 @@ public sealed class Battle
 		if (user == null)
 			{
 				_userTeam = 0;
-				_userNum = 0;
+				_userNum = -1;
 				Controller.User.IsDead = true;
 				Controller.User.Distance = 0;
 			}
@@ -209,6 +209,9 @@ public sealed class Battle
 										e.SetBullets(a, b, 0);
 									}
 								e.Hits[a] = 0;
+								for (var t = 0; t < 2; t++)
+									for (var n = 0; n < Teams[t].Players.Count; n++)
+										e.SetRoundDamage(a, t, n, 0);
 							}
 
 						e.GrenadeUsed = false;
@@ -643,6 +646,7 @@ public sealed class Battle
 							p.Slots[2] = Items.GetSpecial(Skill.Sniper);
 							break;
 						default:
+							sk = Skill.Auto;
 							p.Slots[2] = Items.GetSpecial(Skill.Auto);
 							break;
 					}
@@ -681,7 +685,7 @@ public sealed class Battle
 
 				if (!p.Slots[2].Get().TwoHanded)
 						{
-							p.Slots[2] = Items.GetOneHand(p.Levels[0], p.Levels[0]);
+							p.Slots[1] = Items.GetOneHand(p.Levels[0], p.Levels[0]);
 						}
 			}
 
@@ -785,7 +789,7 @@ public sealed class Battle
 
 		//фильтр скиллов
 		if (target.Skills[s1] > 20)
-			s = s - target.Skills[s1] - 20;
+			s = s - (target.Skills[s1] - 20);
 
 		if (s < 0)
 			s = 0;
