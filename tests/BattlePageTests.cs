@@ -93,11 +93,8 @@ public class BattlePageTests : ScreenTest
     public void ALeftHandAloneAimsAndDodges()
     {
         Create("Вася");
-        for (int i = 0; i < 2; i++)
-        {
-            Controller.User.AddItem(Items.Lib.First(item => item != null && item.Name == "Ruger BeerCat 22lr").Id);
-            Controller.User.ItemEquip(0);
-        }
+        Arm("Ruger BeerCat 22lr");
+        Arm("Ruger BeerCat 22lr");
         Controller.User.ItemFree((int)Slot.Handright);
         Click("Бой");
         Click("Начать бой");
@@ -113,8 +110,7 @@ public class BattlePageTests : ScreenTest
     public void TheDropDownClosesOverAShorterList()
     {
         Create("Вася");
-        Controller.User.AddItem(Items.Lib.First(item => item != null && item.Name == "Пейнтбольный маркер").Id);
-        Controller.User.ItemEquip(0);
+        Arm("Пейнтбольный маркер");
         var shorter = false;
         for (int battle = 0; battle < 5 && !shorter; battle++)
         {
