@@ -43,16 +43,14 @@ public class XGUIPasswordField : XGUILabel
 		if (this.shadowSettings.drawShadow && current.type == EventType.Repaint)
 		{
 			GUI.color = this.shadowSettings.GetColor(this.guiColor);
-			Rect rect2 = new Rect(rect);
-			rect2.xMin += this.shadowSettings.shadowOffset.x;
-			rect2.yMin += this.shadowSettings.shadowOffset.y;
-			GUI.PasswordField(rect2, this.shadowSettings.shadowGuiContent.text, this._mask, this.maxPasswordLenght, (style == null) ? GUI.skin.textField : style);
+			Rect shadowRect = new Rect(rect);
+			shadowRect.xMin += this.shadowSettings.shadowOffset.x;
+			shadowRect.yMin += this.shadowSettings.shadowOffset.y;
+			GUI.PasswordField(shadowRect, this.shadowSettings.shadowGuiContent.text, this._mask, this.maxPasswordLenght, style ?? GUI.skin.textField);
 			GUI.color = color;
 		}
-		GUIContent shadowGuiContent = this.shadowSettings.shadowGuiContent;
-		string text = GUI.PasswordField(rect, this.guiContent.text, this._mask, this.maxPasswordLenght, (style == null) ? GUI.skin.textField : style);
-		this.guiContent.text = text;
-		shadowGuiContent.text = text;
+		this.guiContent.text = GUI.PasswordField(rect, this.guiContent.text, this._mask, this.maxPasswordLenght, style ?? GUI.skin.textField);
+		this.shadowSettings.shadowGuiContent.text = this.guiContent.text;
 		this.GetIsFocused(rect, current);
 		base.IterateContainers(current, this, true);
 	}

@@ -16,13 +16,13 @@ public class XGUIScrollViewMobile : XGUIScrollView
 	public RectLayouted viewRect;
 
 	[ShowInBox(1f, 1f, 1f, 1f)]
-	public XGUIScrollView.AutoLayoutSettings autoLayoutSettings;
+	public AutoLayoutSettings autoLayoutSettings;
 
 	public bool hideScrollBars;
 
 	public bool handleScrollWheel;
 
-	public XGUIScrollViewMobile.SlidingMode slidingMode = XGUIScrollViewMobile.SlidingMode.vertical;
+	public SlidingMode slidingMode = SlidingMode.vertical;
 
 	public float maxPixelsPerSecond = 2000f;
 
@@ -51,7 +51,6 @@ public class XGUIScrollViewMobile : XGUIScrollView
 	{
 		yield return null;
 		GUIUtility.hotControl = 0;
-		yield break;
 	}
 
 	private void Start()
@@ -68,7 +67,7 @@ public class XGUIScrollViewMobile : XGUIScrollView
 		}
 		if (this.containerSettings == null)
 		{
-			this.containerSettings = new XGUIContainer.Settings();
+			this.containerSettings = new Settings();
 		}
 		Rect rect = this.containerSettings.CalculatePosition(owner, this, current);
 		if (this.viewRect == null)
@@ -79,50 +78,50 @@ public class XGUIScrollViewMobile : XGUIScrollView
 		{
 			GUI.skin = this.containerSettings.skin;
 		}
-		Rect rect2 = this.viewRect.GetRect();
+		Rect viewPosition = this.viewRect.GetRect();
 		if (this.viewRect.isUsePercents())
 		{
 			if (this.viewRect.x.inPercents)
 			{
-				rect2.x = rect.width * 0.01f * this.viewRect.x.value;
+				viewPosition.x = rect.width * 0.01f * this.viewRect.x.value;
 			}
 			if (this.viewRect.y.inPercents)
 			{
-				rect2.y = rect.height * 0.01f * this.viewRect.y.value;
+				viewPosition.y = rect.height * 0.01f * this.viewRect.y.value;
 			}
 			if (this.viewRect.width.inPercents)
 			{
-				rect2.width = rect.width * 0.01f * this.viewRect.width.value;
+				viewPosition.width = rect.width * 0.01f * this.viewRect.width.value;
 			}
 			if (this.viewRect.height.inPercents)
 			{
-				rect2.height = rect.height * 0.01f * this.viewRect.height.value;
+				viewPosition.height = rect.height * 0.01f * this.viewRect.height.value;
 			}
 		}
 		if (this.autoLayoutSettings.autoLayouting)
 		{
-			Vector2 vector = base.CalculateAutoLayoutSize(current, this, this.autoLayoutSettings);
-			rect2.width = vector.x;
-			rect2.height = vector.y;
-			if (rect2.height < rect.height)
+			Vector2 layoutSize = base.CalculateAutoLayoutSize(current, this, this.autoLayoutSettings);
+			viewPosition.width = layoutSize.x;
+			viewPosition.height = layoutSize.y;
+			if (viewPosition.height < rect.height)
 			{
-				rect2.height = rect.height;
+				viewPosition.height = rect.height;
 			}
 		}
-		this.lastOffsetViewRect = rect2.GetVector2();
+		this.lastOffsetViewRect = viewPosition.GetVector2();
 		if (this.guiEnabledInHierarchy)
 		{
 			this.DragScrollView(current, rect);
 		}
 		if (!this.hideScrollBars)
 		{
-			this.scrollPosition = GUI.BeginScrollView(rect, this.scrollPosition, rect2, GUI.skin.horizontalScrollbar, GUI.skin.verticalScrollbar);
+			this.scrollPosition = GUI.BeginScrollView(rect, this.scrollPosition, viewPosition, GUI.skin.horizontalScrollbar, GUI.skin.verticalScrollbar);
 			base.IterateContainers(current, this, false);
 			GUI.EndScrollView(this.handleScrollWheel);
 		}
 		else
 		{
-			this.scrollPosition = GUI.BeginScrollView(rect, this.scrollPosition, rect2, GUIStyle.none, GUIStyle.none);
+			this.scrollPosition = GUI.BeginScrollView(rect, this.scrollPosition, viewPosition, GUIStyle.none, GUIStyle.none);
 			base.IterateContainers(current, this, false);
 			GUI.EndScrollView(this.handleScrollWheel);
 		}
@@ -138,19 +137,18 @@ public class XGUIScrollViewMobile : XGUIScrollView
 
 	public override bool IsInsideParentContainer(XGUIContainer child, Event current)
 	{
-		bool result = new Rect(this.scrollPosition.x, this.scrollPosition.y, this.containerSettings.GetLastCalculatedPosition().width, this.containerSettings.GetLastCalculatedPosition().height).Overlaps(child.containerSettings.GetLastCalculatedPosition(), true);
-		return result;
+		return new Rect(this.scrollPosition.x, this.scrollPosition.y, this.containerSettings.GetLastCalculatedPosition().width, this.containerSettings.GetLastCalculatedPosition().height).Overlaps(child.containerSettings.GetLastCalculatedPosition(), true);
 	}
 
 	private void DragScrollView(Event current, Rect positionRect)
 	{
 		int controlID = GUIUtility.GetControlID(this.containerId, FocusType.Passive);
-		bool flag = positionRect.Contains(current.mousePosition);
-		if (!flag && current.type == EventType.DragExited)
+		bool mouseInside = positionRect.Contains(current.mousePosition);
+		if (!mouseInside && current.type == EventType.DragExited)
 		{
 			if (GUIUtility.hotControl == controlID)
 			{
-				if (this.slidingMode == XGUIScrollViewMobile.SlidingMode.vertical)
+				if (this.slidingMode == SlidingMode.vertical)
 				{
 					base.StartCoroutine(this._str_Slide);
 				}
@@ -165,7 +163,7 @@ public class XGUIScrollViewMobile : XGUIScrollView
 		switch (current.GetTypeForControl(controlID))
 		{
 		case EventType.MouseDown:
-			if (flag && current.button == 0)
+			if (mouseInside && current.button == 0)
 			{
 				base.StopCoroutine(this._str_Slide);
 				this._scrollPositionButtonDown = this.scrollPosition;
@@ -176,14 +174,14 @@ public class XGUIScrollViewMobile : XGUIScrollView
 		case EventType.MouseUp:
 			if (GUIUtility.hotControl == controlID && current.button == 0)
 			{
-				if (this.slidingMode == XGUIScrollViewMobile.SlidingMode.vertical)
+				if (this.slidingMode == SlidingMode.vertical)
 				{
-					if (Mathf.Abs(this._mousePositionButtonDown.y - current.mousePosition.y) > (float)this.minScrollingDistance)
+					if (Mathf.Abs(this._mousePositionButtonDown.y - current.mousePosition.y) > this.minScrollingDistance)
 					{
 						base.StartCoroutine(this._str_Slide);
 					}
 				}
-				else if (Mathf.Abs(this._mousePositionButtonDown.x - current.mousePosition.x) > (float)this.minScrollingDistance)
+				else if (Mathf.Abs(this._mousePositionButtonDown.x - current.mousePosition.x) > this.minScrollingDistance)
 				{
 					base.StartCoroutine(this._str_Slide);
 				}
@@ -194,24 +192,24 @@ public class XGUIScrollViewMobile : XGUIScrollView
 			}
 			break;
 		case EventType.MouseDrag:
-			if (flag && this._mousePositionButtonDown != Vector2.zero)
+			if (mouseInside && this._mousePositionButtonDown != Vector2.zero)
 			{
-				if (this.slidingMode == XGUIScrollViewMobile.SlidingMode.vertical)
+				if (this.slidingMode == SlidingMode.vertical)
 				{
-					float num = this._mousePositionButtonDown.y - current.mousePosition.y;
-					if ((float)this.minScrollingDistance < Mathf.Abs(num))
+					float distance = this._mousePositionButtonDown.y - current.mousePosition.y;
+					if (this.minScrollingDistance < Mathf.Abs(distance))
 					{
-						this.scrollPosition = new Vector2(this._scrollPositionButtonDown.x, this._scrollPositionButtonDown.y + num);
+						this.scrollPosition = new Vector2(this._scrollPositionButtonDown.x, this._scrollPositionButtonDown.y + distance);
 						GUIUtility.hotControl = controlID;
 						current.Use();
 					}
 				}
 				else
 				{
-					float num2 = this._mousePositionButtonDown.x - current.mousePosition.x;
-					if ((float)this.minScrollingDistance < Mathf.Abs(num2))
+					float distance = this._mousePositionButtonDown.x - current.mousePosition.x;
+					if (this.minScrollingDistance < Mathf.Abs(distance))
 					{
-						this.scrollPosition = new Vector2(this._scrollPositionButtonDown.x + num2, this._scrollPositionButtonDown.y);
+						this.scrollPosition = new Vector2(this._scrollPositionButtonDown.x + distance, this._scrollPositionButtonDown.y);
 						GUIUtility.hotControl = controlID;
 						current.Use();
 					}
@@ -224,8 +222,8 @@ public class XGUIScrollViewMobile : XGUIScrollView
 
 	private IEnumerator Slide()
 	{
-		float speed = (this.slidingMode != XGUIScrollViewMobile.SlidingMode.vertical) ? (this._currentDelta.x * 1f / Time.deltaTime) : (this._currentDelta.y * 1f / Time.deltaTime);
-		if (this.slidingMode == XGUIScrollViewMobile.SlidingMode.vertical)
+		float speed = (this.slidingMode != SlidingMode.vertical) ? (this._currentDelta.x * 1f / Time.deltaTime) : (this._currentDelta.y * 1f / Time.deltaTime);
+		if (this.slidingMode == SlidingMode.vertical)
 		{
 			speed *= 1f;
 		}
@@ -238,7 +236,7 @@ public class XGUIScrollViewMobile : XGUIScrollView
 		while (Time.realtimeSinceStartup < endTime)
 		{
 			float resist = this.maxPixelsPerSecond * this.scrollingCurve.Evaluate(Time.realtimeSinceStartup - time) * Time.deltaTime;
-			if (this.slidingMode == XGUIScrollViewMobile.SlidingMode.vertical)
+			if (this.slidingMode == SlidingMode.vertical)
 			{
 				this.scrollPosition = new Vector2(this.scrollPosition.x, this.scrollPosition.y - speed * Time.deltaTime);
 			}
@@ -249,6 +247,5 @@ public class XGUIScrollViewMobile : XGUIScrollView
 			speed = ((speed <= 0f) ? (speed + resist) : (speed - resist));
 			yield return null;
 		}
-		yield break;
 	}
 }

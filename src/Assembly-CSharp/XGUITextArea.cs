@@ -23,32 +23,28 @@ public class XGUITextArea : XGUILabel
 			return;
 		}
 		Rect rect = this.containerSettings.CalculatePosition(owner, this, current);
-		if (!(owner != null) || this._isInsideParentContainer)
+		if (owner == null || this._isInsideParentContainer)
 		{
 			GUIStyle style = base.GetStyle();
 			Color color = GUI.color;
 			if (this.shadowSettings.drawShadow && current.type == EventType.Repaint)
 			{
 				GUI.color = this.shadowSettings.GetColor(this.guiColor);
-				Rect rect2 = new Rect(rect);
-				rect2.xMin += this.shadowSettings.shadowOffset.x;
-				rect2.yMin += this.shadowSettings.shadowOffset.y;
-				GUI.Label(rect2, this.shadowSettings.shadowGuiContent, (style == null) ? GUIStyle.none : style);
+				Rect shadowRect = new Rect(rect);
+				shadowRect.xMin += this.shadowSettings.shadowOffset.x;
+				shadowRect.yMin += this.shadowSettings.shadowOffset.y;
+				GUI.Label(shadowRect, this.shadowSettings.shadowGuiContent, style ?? GUIStyle.none);
 				GUI.color = color;
 			}
 			if (this.maxLenght > 0)
 			{
-				GUIContent shadowGuiContent = this.shadowSettings.shadowGuiContent;
-				string text = GUI.TextArea(rect, this.guiContent.text, this.maxLenght, (style == null) ? GUI.skin.textArea : style);
-				this.guiContent.text = text;
-				shadowGuiContent.text = text;
+				this.guiContent.text = GUI.TextArea(rect, this.guiContent.text, this.maxLenght, style ?? GUI.skin.textArea);
+				this.shadowSettings.shadowGuiContent.text = this.guiContent.text;
 			}
 			else
 			{
-				GUIContent shadowGuiContent2 = this.shadowSettings.shadowGuiContent;
-				string text = GUI.TextArea(rect, this.guiContent.text, (style == null) ? GUI.skin.textArea : style);
-				this.guiContent.text = text;
-				shadowGuiContent2.text = text;
+				this.guiContent.text = GUI.TextArea(rect, this.guiContent.text, style ?? GUI.skin.textArea);
+				this.shadowSettings.shadowGuiContent.text = this.guiContent.text;
 			}
 			this.GetIsFocused(rect, current);
 			base.IterateContainers(current, this, true);

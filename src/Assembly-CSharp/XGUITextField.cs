@@ -25,7 +25,7 @@ public class XGUITextField : XGUILabel
 			return;
 		}
 		Rect rect = this.containerSettings.CalculatePosition(owner, this, current);
-		if (!(owner != null) || this._isInsideParentContainer)
+		if (owner == null || this._isInsideParentContainer)
 		{
 			GUIStyle style = base.GetStyle();
 			Color color = GUI.color;
@@ -33,15 +33,15 @@ public class XGUITextField : XGUILabel
 			{
 				this.shadowSettings.shadowGuiContent.text = this.guiContent.text;
 				GUI.color = this.shadowSettings.GetColor(this.guiColor);
-				Rect rect2 = new Rect(rect);
-				rect2.xMin += this.shadowSettings.shadowOffset.x;
-				rect2.yMin += this.shadowSettings.shadowOffset.y;
+				Rect shadowRect = new Rect(rect);
+				shadowRect.xMin += this.shadowSettings.shadowOffset.x;
+				shadowRect.yMin += this.shadowSettings.shadowOffset.y;
 				GUI.enabled = false;
-				GUI.Label(rect2, this.shadowSettings.shadowGuiContent, (style == null) ? GUI.skin.textField : style);
+				GUI.Label(shadowRect, this.shadowSettings.shadowGuiContent, style ?? GUI.skin.textField);
 				GUI.enabled = this.guiEnabledInHierarchy;
 				GUI.color = color;
 			}
-			this.guiContent.text = GUI.TextField(rect, this.guiContent.text, (style == null) ? GUI.skin.textField : style);
+			this.guiContent.text = GUI.TextField(rect, this.guiContent.text, style ?? GUI.skin.textField);
 			this.GetIsFocused(rect, current);
 			base.IterateContainers(current, this, true);
 		}

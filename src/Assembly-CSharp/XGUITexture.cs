@@ -21,7 +21,7 @@ public class XGUITexture : XGUIContainer
 			return;
 		}
 		Rect rect = this.containerSettings.CalculatePosition(owner, this, current);
-		if (!(owner != null) || this._isInsideParentContainer)
+		if (owner == null || this._isInsideParentContainer)
 		{
 			if (this.useOnlyGuiRepaint && current.type != EventType.Repaint)
 			{

@@ -17,7 +17,7 @@ public class XGUITextureWithTexCoords : XGUIContainer
 			return;
 		}
 		Rect rect = this.containerSettings.CalculatePosition(owner, this, current);
-		if (!(owner != null) || this._isInsideParentContainer)
+		if (owner == null || this._isInsideParentContainer)
 		{
 			if (this.useOnlyGuiRepaint && current.type != EventType.Repaint)
 			{

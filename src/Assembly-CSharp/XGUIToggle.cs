@@ -10,7 +10,7 @@ public class XGUIToggle : XGUIContainer
 		base.OnEnable();
 		if (this.containerSettings == null)
 		{
-			this.containerSettings = new XGUIContainer.Settings
+			this.containerSettings = new Settings
 			{
 				guiStyleName = "toggle"
 			};
@@ -29,10 +29,10 @@ public class XGUIToggle : XGUIContainer
 			return;
 		}
 		Rect rect = this.containerSettings.CalculatePosition(owner, this, current);
-		if (!(owner != null) || this._isInsideParentContainer)
+		if (owner == null || this._isInsideParentContainer)
 		{
 			GUIStyle style = base.GetStyle();
-			this.value = GUI.Toggle(rect, this.value, this.guiContent, (style == null) ? GUI.skin.toggle : style);
+			this.value = GUI.Toggle(rect, this.value, this.guiContent, style ?? GUI.skin.toggle);
 			base.IterateContainers(current, this, true);
 		}
 	}

@@ -38,7 +38,7 @@ public class XGUIVerticalSlider : XGUIContainer
 		this.sliderValue = GUI.VerticalSlider(rect, this.sliderValue, this.minValue, this.maxValue, this.containerSettings.guiStyleName, this.thumbStyle);
 		if (this.drawAsIntSlider)
 		{
-			this.sliderValue = (float)Mathf.RoundToInt(this.sliderValue);
+			this.sliderValue = Mathf.RoundToInt(this.sliderValue);
 		}
 		base.IterateContainers(current, this, true);
 	}

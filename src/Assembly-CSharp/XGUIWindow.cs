@@ -38,9 +38,9 @@ public class XGUIWindow : XGUIContainer
 		}
 		Rect rect = this.containerSettings.CalculatePosition(owner, this, current);
 		GUIStyle style = base.GetStyle();
-		if (!(owner != null) || this._isInsideParentContainer)
+		if (owner == null || this._isInsideParentContainer)
 		{
-			rect = GUI.Window(this.containerId, rect, new GUI.WindowFunction(this.Window), this.guiContent, style);
+			rect = GUI.Window(this.containerId, rect, this.Window, this.guiContent, style);
 			this.containerSettings.position.SetPositionRect(owner, rect);
 		}
 	}
