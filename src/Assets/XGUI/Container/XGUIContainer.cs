@@ -616,20 +616,17 @@ public class XGUIContainer : MonoBehaviour
 
         public static Vector3 GetPosition(Matrix4x4 matrix)
         {
-            Vector3 pos = matrix.GetColumn(3);
-            return pos;
+            return matrix.GetColumn(3);
         }
 
         public static Quaternion GetRotation(Matrix4x4 matrix)
         {
-            Quaternion rot = Quaternion.LookRotation(matrix.GetColumn(2), matrix.GetColumn(1));
-            return rot;
+            return Quaternion.LookRotation(matrix.GetColumn(2), matrix.GetColumn(1));
         }
 
         public static Vector3 GetScale(Matrix4x4 matrix)
         {
-            Vector3 scale = new Vector3(matrix.GetColumn(0).magnitude, matrix.GetColumn(1).magnitude, matrix.GetColumn(2).magnitude);
-            return scale;
+            return new Vector3(matrix.GetColumn(0).magnitude, matrix.GetColumn(1).magnitude, matrix.GetColumn(2).magnitude);
         }
 
         public void SetLastUsedMatrix()
@@ -703,8 +700,7 @@ public class XGUIContainer : MonoBehaviour
 
         public static Vector2 GetPivotPoint(Rect position, XGUIContainerEnums.LayoutAnchor rotationPivotPoint)
         {
-            Vector2 pivot;
-            pivot = new Vector2();
+            Vector2 pivot = new Vector2();
             switch (rotationPivotPoint)
             {
                 case XGUIContainerEnums.LayoutAnchor.UpperLeft:

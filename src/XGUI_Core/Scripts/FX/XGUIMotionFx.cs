@@ -32,7 +32,6 @@ public class XGUIMotionFx : MonoBehaviour {
 	private Dictionary<TargetContainerSettings, List<Color>> AlphaData = new Dictionary<TargetContainerSettings, List<Color>>();
 
 	public void PlayFx() {
-		int count = observed.Count;
 		int order = 0;
 		foreach (var cnts in observed) {
 			if (cnts != null && cnts.workBy == WorkBy.ByUnityMessage) {
@@ -62,31 +61,31 @@ public class XGUIMotionFx : MonoBehaviour {
 
 	void OnDisable() {
 		fxInProgress = false;
-		foreach (var z in AppieranceData) {
-			var cnts = z.Key as TargetContainerSettings;
+		foreach (var saved in AppieranceData) {
+			var cnts = saved.Key;
 			if (cnts != null) {
 				int count = cnts.containers.Count;
 				for (int i = 0; i < count; i++) {
-					var c = cnts.containers [i] as XGUIContainer;
+					var c = cnts.containers [i];
 					if (c == null) {
 						continue;
 					}
-					c.containerSettings.position.SetRect (z.Value [i]);
+					c.containerSettings.position.SetRect (saved.Value [i]);
 				}
 			}
 		}
 		AppieranceData.Clear ();
 
-		foreach (var z in AlphaData) {
-			var cnts = z.Key as TargetContainerSettings;
+		foreach (var saved in AlphaData) {
+			var cnts = saved.Key;
 			if (cnts != null) {
 				int count = cnts.containers.Count;
 				for (int i = 0; i < count; i++) {
-					var c = cnts.containers [i] as XGUIContainer;
+					var c = cnts.containers [i];
 					if (c == null) {
 						continue;
 					}
-					c.guiColor = z.Value [i];
+					c.guiColor = saved.Value [i];
 				}
 			}
 		}
@@ -155,7 +154,7 @@ public class XGUIMotionFx : MonoBehaviour {
 		int count = target.containers.Count;
 		List<Rect> targetSettings = new List<Rect> ();
 		for (int i = 0; i < count; ++i) {
-			var cnt = target.containers [i] as XGUIContainer;
+			var cnt = target.containers [i];
 			if (cnt != null) {
 				targetSettings.Add (cnt.containerSettings.position.GetRect());
 			} else {
@@ -168,7 +167,7 @@ public class XGUIMotionFx : MonoBehaviour {
 			yield return null;
 			currentTime += Time.deltaTime / multiplier;
 			for (int i = 0; i < count; ++i) {
-				var cnt = target.containers [i] as XGUIContainer;
+				var cnt = target.containers [i];
 				if (cnt != null) {
 					float delta = target.curve.Evaluate (currentTime);
 					cnt.containerSettings.position.width.value = targetSettings[i].width * delta;
@@ -193,7 +192,7 @@ public class XGUIMotionFx : MonoBehaviour {
 		}
 
 		for (int i = 0; i < count; ++i) {
-			var cnt = target.containers [i] as XGUIContainer;
+			var cnt = target.containers [i];
 			if (cnt != null) {
 				cnt.containerSettings.position.SetRect (targetSettings[i]);
 			}
@@ -217,7 +216,7 @@ public class XGUIMotionFx : MonoBehaviour {
 		int count = target.containers.Count;
 		List<Color> targetSettings = new List<Color> ();
 		for (int i = 0; i < count; ++i) {
-			var cnt = target.containers [i] as XGUIContainer;
+			var cnt = target.containers [i];
 			if (cnt != null) {
 				targetSettings.Add (cnt.guiColor);
 			} else {
@@ -230,7 +229,7 @@ public class XGUIMotionFx : MonoBehaviour {
 			yield return null;
 			currentTime += Time.deltaTime / multiplier;
 			for (int i = 0; i < count; ++i) {
-				var cnt = target.containers [i] as XGUIContainer;
+				var cnt = target.containers [i];
 				if (cnt != null) {
 					float delta = target.curve.Evaluate (currentTime);
 					cnt.guiColor = Color.Lerp (new Color(cnt.guiColor.r, cnt.guiColor.g, cnt.guiColor.b, 0), targetSettings[i], delta);
@@ -244,7 +243,7 @@ public class XGUIMotionFx : MonoBehaviour {
 		}
 
 		for (int i = 0; i < count; ++i) {
-			var cnt = target.containers [i] as XGUIContainer;
+			var cnt = target.containers [i];
 			if (cnt != null) {
 				cnt.guiColor = targetSettings[i];
 			}

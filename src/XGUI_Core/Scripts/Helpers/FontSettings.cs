@@ -44,32 +44,32 @@ public class FontSettings {
 		}
 	}
 
-	internal void ResetFontSettings (GUIStyle gUIStyle) {
+	internal void ResetFontSettings (GUIStyle style) {
 		if (changeSettings) {
-			gUIStyle.font = _originalFont;
-			gUIStyle.fontStyle = _originalFontStyle;
-			gUIStyle.fontSize = _originalFontSize;
-			gUIStyle.alignment = _originalAlignment;
-			gUIStyle.wordWrap = _originalWordWrap;
-			gUIStyle.richText = _originalRichText;
+			style.font = _originalFont;
+			style.fontStyle = _originalFontStyle;
+			style.fontSize = _originalFontSize;
+			style.alignment = _originalAlignment;
+			style.wordWrap = _originalWordWrap;
+			style.richText = _originalRichText;
 		}
 	}
 
-	internal GUIStyle SetFontSettings (GUIStyle gUIStyle, XGUIContainer container) {
+	internal GUIStyle SetFontSettings (GUIStyle style, XGUIContainer container) {
 		if (setter != null) {
 			setter.UpdateSettings ();
 		}
-		Init (gUIStyle, container);
+		Init (style, container);
 		if (changeSettings) {
 			if (fontSizeInPercents != 0) {
-				gUIStyle.fontSize = (int)(container.containerSettings.GetLastCalculatedPosition ().height * 0.01f * fontSizeInPercents);
+				style.fontSize = (int)(container.containerSettings.GetLastCalculatedPosition ().height * 0.01f * fontSizeInPercents);
 			}
-			gUIStyle.font = font;
-			gUIStyle.fontStyle = fontStyle;
-			gUIStyle.alignment = alignment;
-			gUIStyle.wordWrap = wordWrap;
-			gUIStyle.richText = richText;
+			style.font = font;
+			style.fontStyle = fontStyle;
+			style.alignment = alignment;
+			style.wordWrap = wordWrap;
+			style.richText = richText;
 		}
-		return gUIStyle;
+		return style;
 	}
 }

@@ -34,13 +34,13 @@ namespace XGUI.Helpers {
 			if (alreadySearched == null) {
 				alreadySearched = new List<Type> ();
 			}
-			foreach (var z in targetObject.GetType().GetFields()) {
-				if (z.Name == fieldName && z.FieldType == fieldType) {
-					return new object[]{z, z.GetValue(targetObject)};
+			foreach (var field in targetObject.GetType().GetFields()) {
+				if (field.Name == fieldName && field.FieldType == fieldType) {
+					return new object[]{field, field.GetValue(targetObject)};
 				}
-				object obj = z.GetValue (targetObject);
-				if (z.FieldType.IsClass && alreadySearched.Contains(z.FieldType) == false) {
-					alreadySearched.Add (z.FieldType);
+				object obj = field.GetValue (targetObject);
+				if (field.FieldType.IsClass && alreadySearched.Contains(field.FieldType) == false) {
+					alreadySearched.Add (field.FieldType);
 					object[] res = FindField (fieldType, fieldName, obj, alreadySearched);
 					if (res != null) {
 						return res;

@@ -168,11 +168,11 @@ public class XGUIOnGUI : MonoBehaviour {
         Rect outRect = this.settings3D.position.GetRect();
         Rect rect = new Rect(outRect);
 
-        Rect rr = new Rect(0,0, Screen.width, Screen.height);
+        Rect screenRect = new Rect(0,0, Screen.width, Screen.height);
 
         if(settings3D.position.isUsePercents())
         {
-            float tx= rr.width *0.01f, ty = rr.height *0.01f;
+            float tx= screenRect.width *0.01f, ty = screenRect.height *0.01f;
             if(settings3D.position.x.inPercents) rect.x= outRect.x *tx;
             if(settings3D.position.y.inPercents) rect.y= outRect.y *ty;
             
@@ -180,7 +180,7 @@ public class XGUIOnGUI : MonoBehaviour {
             if(settings3D.position.height.inPercents) rect.height= ty * outRect.height;
         }
 
-        rect = rect.CalculateXGUILayouts(this.settings3D.layoutAnchor, rr);
+        rect = rect.CalculateXGUILayouts(this.settings3D.layoutAnchor, screenRect);
 
         if(rect.width < 1) rect.width = 1;
         if(rect.height < 1) rect.height = 1;

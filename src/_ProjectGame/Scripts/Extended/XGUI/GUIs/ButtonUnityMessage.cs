@@ -29,11 +29,11 @@ public class XGUIButtonUnityMessage : XGUIContainer {
 					onButtonPressed();
 
 				
-				int arr2 = targetObjects == null? 0: targetObjects.Length;
-				int arr1 = unityMessages == null ? 0 : unityMessages.Length;
-                for(int i=0;i<arr1;i++)
+				int targetCount = targetObjects == null? 0: targetObjects.Length;
+				int messageCount = unityMessages == null ? 0 : unityMessages.Length;
+                for(int i=0;i<messageCount;i++)
                 {
-                    for(int j=0;j<arr2;j++)
+                    for(int j=0;j<targetCount;j++)
                     {
 						if(sendMessageUpwards && targetObjects[j] != null)
 						{
