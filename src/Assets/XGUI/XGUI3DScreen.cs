@@ -13,9 +13,9 @@ public class XGUI3DScreen : MonoBehaviour
         RaycastHit hitInfo;
         if (xGuiOnGuiController && collider.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hitInfo, 1000))
         {
-            Vector2 vector = hitInfo.textureCoord;
-            vector.y = 1 - vector.y;
-            xGuiOnGuiController.SendMessage("MouseOver3DScreen", vector, SendMessageOptions.DontRequireReceiver);
+            Vector2 textureCoord = hitInfo.textureCoord;
+            textureCoord.y = 1 - textureCoord.y;
+            xGuiOnGuiController.SendMessage("MouseOver3DScreen", textureCoord, SendMessageOptions.DontRequireReceiver);
         }
     }
 }
