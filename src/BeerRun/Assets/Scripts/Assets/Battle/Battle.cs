@@ -384,8 +384,8 @@ public sealed class Battle
 	private void UseLauncher(int team, int hand, Character attacker)
 	{
 		var enemyTeam = (team == 0) ? 1 : 0;
-		var t0 = attacker.Target[hand];
-		var enemy = Teams[enemyTeam].Players[t0];
+		var target = attacker.Target[hand];
+		var enemy = Teams[enemyTeam].Players[target];
 		var weapon = attacker.Slots[hand + 1].Get();
 		var accuracy = weapon.Accuracy;
 
@@ -409,8 +409,7 @@ public sealed class Battle
 
 								int damageAll = 0;
 								//если противник в зоне поражения
-								var hit1 = false;
-								for (var i1 = 0; i1 < weapon.Shoots; i1++)
+								for (var shot = 0; shot < weapon.Shoots; shot++)
 									{
 										var hitted = false;
 										//если противник стоит там куда бьет нашь герой, то попадание,
@@ -513,7 +512,7 @@ public sealed class Battle
 						if (e.IsDead && (!e.IsDead || e.DeadRound != _battleRound))
 							continue;
 
-						var en = i == 0 ? 1 : 0;
+						var enemyTeam = i == 0 ? 1 : 0;
 
 						//если у игрока есть скилл, и он бросил гранату, тогда все остальное пропускается
 						if (e.UseGrenade && e.Slots[5] != null && e.Slots[5].Get().ItemType == It.Grenade)
@@ -529,9 +528,9 @@ public sealed class Battle
 											{
 												var weapon = e.Slots[b + 1].Get();
 												var target = e.Target[b];
-												var t1 = GetDistance(e, Teams[en].Players[target]);
+												var distance = GetDistance(e, Teams[enemyTeam].Players[target]);
 
-												if (weapon.WeapRange >= t1)
+												if (weapon.WeapRange >= distance)
 													{
 														//наносим урон
 														switch (weapon.ItemType)
@@ -761,44 +760,44 @@ public sealed class Battle
 	{
 		var damage = 1;
 		var randomDefense = 0f;
-		var nh = 2;
+		var slot = 2;
 
 		if (hand == 0)
-			nh = 1;
+			slot = 1;
 		else
 			if (hand == 2)
-				nh = 5;
-		if (attacker.Slots[nh] == null) return damage;
-		var i = attacker.Slots[nh].Get();
+				slot = 5;
+		if (attacker.Slots[slot] == null) return damage;
+		var weapon = attacker.Slots[slot].Get();
 		target.Hitted[hit] = true;
 
-		damage = i.DamageBase + Random.Range(0, i.DamageRandom);
+		damage = weapon.DamageBase + Random.Range(0, weapon.DamageRandom);
 		if (damage < 1)
 			damage = 1;
 
-		var s1 = (int) i.Skill;
-		var s = attacker.Skills[s1];
+		var weaponSkill = (int) weapon.Skill;
+		var skill = attacker.Skills[weaponSkill];
 
-		var t = attacker.Levels[0] - 18;
-		if (t > 18)
-			t = 18;
-		if (t > s)
-			s = t;
+		var levelSkill = attacker.Levels[0] - 18;
+		if (levelSkill > 18)
+			levelSkill = 18;
+		if (levelSkill > skill)
+			skill = levelSkill;
 
-		var tableNum = i.SkillTable;
+		var tableNum = weapon.SkillTable;
 
 		//фильтр скиллов
-		if (target.Skills[s1] > 20)
-			s = s - (target.Skills[s1] - 20);
+		if (target.Skills[weaponSkill] > 20)
+			skill = skill - (target.Skills[weaponSkill] - 20);
 
-		if (s < 0)
-			s = 0;
+		if (skill < 0)
+			skill = 0;
 
-		if (s > 20)
-			s = 20;
+		if (skill > 20)
+			skill = 20;
 
-		damage = (int) (damage*Items.SkillEffTable[(int) tableNum, s]);
-		if (!grenade || i.ItemType != It.Launcher)
+		damage = (int) (damage*Items.SkillEffTable[(int) tableNum, skill]);
+		if (!grenade || weapon.ItemType != It.Launcher)
 			{
 				if (hit > 0 && hit < 3)
 					{
@@ -914,9 +913,9 @@ public sealed class Battle
 	private void ActiveBonuses()
 	{
 		//бонусы типов (selfheal,mclaud) действует 1-30 раундов
-		for (var t0 = 0; t0 < 2; t0++)
+		for (var team = 0; team < 2; team++)
 			{
-				foreach (var player in Teams[t0].Players)
+				foreach (var player in Teams[team].Players)
 					{
 						//самолечение
 						if (_battleRound < 30 && !player.IsDead && player.GetBonus(Bonus.Selfheal) > 0)
@@ -944,11 +943,11 @@ public sealed class Battle
 	private void RunBotAi()
 	{
 		var inDistance = new List<int>();
-		for (var t0 = 0; t0 < 2; t0++)
+		for (var team = 0; team < 2; team++)
 			{
-				foreach (var player in Teams[t0].Players)
+				foreach (var player in Teams[team].Players)
 					{
-						if (_userTeam == t0 && _userNum == player.Num)
+						if (_userTeam == team && _userNum == player.Num)
 							{
 								continue;
 							}
@@ -958,34 +957,34 @@ public sealed class Battle
 						player.Shoot[1] = Random.Range(0, 3);
 						player.Move = Random.Range(0, 3);
 
-						var enemyTeam = t0 == 0 ? 1 : 0;
+						var enemyTeam = team == 0 ? 1 : 0;
 
 						//расчитываем противника на которого наводим
-						for (var t1 = 0; t1 < 2; t1++)
+						for (var hand = 0; hand < 2; hand++)
 							{
-								if (player.Slots[t1 + 1] == null) continue;
+								if (player.Slots[hand + 1] == null) continue;
 								inDistance.Clear();
 								for (var s = 0; s < Teams[enemyTeam].Players.Count; s++)
 									{
 										var t = Teams[enemyTeam].Players[s];
 										if (t.IsDead) continue;
-										if (player.Slots[t1 + 1].Get().WeapRange > GetDistance(player, t))
+										if (player.Slots[hand + 1].Get().WeapRange > GetDistance(player, t))
 											{
 												inDistance.Add(s);
 											}
 									}
 								if (inDistance.Count != 0)
-									player.Target[t1] = inDistance[Random.Range(0, inDistance.Count)];
+									player.Target[hand] = inDistance[Random.Range(0, inDistance.Count)];
 								else
 									{
-										player.Target[t1] = Random.Range(0, Teams[enemyTeam].Players.Count);
+										player.Target[hand] = Random.Range(0, Teams[enemyTeam].Players.Count);
 										for (var s = 0; s < Teams[enemyTeam].Players.Count; s++)
 											{
 												var t = Teams[enemyTeam].Players[s];
 												if (t.IsDead) continue;
 												inDistance.Add(s);
 											}
-										player.Target[t1] = inDistance[Random.Range(0, inDistance.Count)];
+										player.Target[hand] = inDistance[Random.Range(0, inDistance.Count)];
 									}
 							}
 
@@ -1003,7 +1002,7 @@ public sealed class Battle
 								//счетчик противников
 								var enemyCount = 0;
 								//в команде боты
-								if (t0 == 0)
+								if (team == 0)
 									{
 										var lastDistance = actualDistance + player.Slots[5].Get().WeapRange;
 										for (var i = actualDistance; i <= lastDistance; i++)
@@ -1047,16 +1046,16 @@ public sealed class Battle
 
 						//Если оценка по сравнению сил в бою
 						//количество противников и их дистанция
-						var e = 0;
-						var e1 = 0;
+						var inRange = 0;
+						var outOfRange = 0;
 						foreach (var enemyePlayer in Teams[enemyTeam].Players.Where(enemyePlayer => !enemyePlayer.IsDead))
 							{
 								if (player.Slots[2].Get().WeapRange >= GetDistance(player, enemyePlayer))
-									e++;
+									inRange++;
 								else
-									e1++;
+									outOfRange++;
 							}
-						player.WannaGo = (e <= e1);
+						player.WannaGo = (inRange <= outOfRange);
 					}
 			}
 	}
