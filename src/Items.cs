@@ -40,10 +40,9 @@ public sealed class Items
 
 	private static void InitShop()
 	{
-		Item[] lib = Lib;
-		for (int i = 0; i < lib.Length; i++)
+		for (int i = 0; i < Lib.Length; i++)
 		{
-			Item item = lib[i];
+			Item item = Lib[i];
 			if (item == null)
 			{
 				continue;
@@ -576,7 +575,6 @@ public sealed class Items
 	{
 		string text = string.Empty;
 		Item item = Lib[id];
-		int num = default(int);
 		text += Str.Colored("#800000ff", ">> " + item.Name) + "\n" + Str.Bold("Стоимость: " + (item.HighTech ? (item.Price + " EUN") : ("$" + item.Price))) + "\n" + Str.Bold("Вес: ") + item.Weight + Str.Bold("\nПрочность: ") + item.Durability[0];
 		if (full)
 		{
@@ -758,53 +756,53 @@ public sealed class Items
 			else
 			{
 				text += Str.StartColored("#808080ff");
-				for (num = 0; item.Slots != null && num < item.Slots.Length; num++)
+				for (int i = 0; item.Slots != null && i < item.Slots.Length; i++)
 				{
-					if (item.Slots[num] == Slot.Head)
+					if (item.Slots[i] == Slot.Head)
 					{
 						text += " • Предмет можно надеть на голову\n";
 					}
-					if (item.Slots[num] == Slot.Handright)
+					if (item.Slots[i] == Slot.Handright)
 					{
 						text += " • Предмет можно взять в правую руку\n";
 					}
-					if (item.Slots[num] == Slot.Handleft)
+					if (item.Slots[i] == Slot.Handleft)
 					{
 						text += " • Предмет можно взять в левую руку\n";
 					}
-					if (item.Slots[num] == Slot.Body)
+					if (item.Slots[i] == Slot.Body)
 					{
 						text += " • Предмет можно надеть на корпус\n";
 					}
-					if (item.Slots[num] == Slot.Back)
+					if (item.Slots[i] == Slot.Back)
 					{
 						text += " • Предмет можно надеть на спину\n";
 					}
-					if (item.Slots[num] == Slot.Belt)
+					if (item.Slots[i] == Slot.Belt)
 					{
 						text += " • Предмет можно нацепить на пояс\n";
 					}
-					if (item.Slots[num] == Slot.Legs)
+					if (item.Slots[i] == Slot.Legs)
 					{
 						text += " • Предмет можно надеть на ноги\n";
 					}
-					if (item.Slots[num] == Slot.Transport)
+					if (item.Slots[i] == Slot.Transport)
 					{
 						text += " • Предмет можно использовать как транспорт\n";
 					}
-					if (item.Slots[num] == Slot.Pocketright)
+					if (item.Slots[i] == Slot.Pocketright)
 					{
 						text += " • Предмет можно положить в правый карман\n";
 					}
-					if (item.Slots[num] == Slot.Pocketleft)
+					if (item.Slots[i] == Slot.Pocketleft)
 					{
 						text += " • Предмет можно положить в левый карман\n";
 					}
-					if (item.Slots[num] == Slot.Eyes)
+					if (item.Slots[i] == Slot.Eyes)
 					{
 						text += " • Предмет можно использовать как очки\n";
 					}
-					if (item.Slots[num] == Slot.Chipset)
+					if (item.Slots[i] == Slot.Chipset)
 					{
 						text += " • Предмет можно вставить как чипсет\n";
 					}
@@ -812,7 +810,7 @@ public sealed class Items
 				text += Str.EndColored();
 			}
 		}
-		text += Str.Colored("#003300ff", Str.Bold("Описание:\n") + " • " + item.Description);
+		text += Str.Colored(Str.MainTextColor, Str.Bold("Описание:\n") + " • " + item.Description);
 		return Str.Get(text);
 	}
 }

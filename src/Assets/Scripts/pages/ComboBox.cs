@@ -11,7 +11,7 @@ public class ComboBox
     private GUIContent _buttonContent;
     private GUIContent[] _comboBoxList;
     private readonly GUIStyle _listStyle;
-    private Rect _lrect;
+    private Rect _buttonRect;
     private Rect _listRect;
     private int _selectedItemIndex = -1;
     public bool IsClickedComboButton;     
@@ -44,7 +44,7 @@ public class ComboBox
         
         if (IsClickedComboButton)
         {
-            _listRect = new Rect(_lrect.x, _lrect.y + _listStyle.CalcHeight(_comboBoxList[0], 1.0f), _lrect.width,
+            _listRect = new Rect(_buttonRect.x, _buttonRect.y + _listStyle.CalcHeight(_comboBoxList[0], 1.0f), _buttonRect.width,
 				_listStyle.CalcHeight(_comboBoxList[0], 1.0f) * _comboBoxList.Length);
 
 			GUI.Box(_listRect, "", _boxStyle);
@@ -100,7 +100,7 @@ public class ComboBox
 
             IsClickedComboButton = true;
         }
-        _lrect = GUILayoutUtility.GetLastRect();
+        _buttonRect = GUILayoutUtility.GetLastRect();
     } 
     public int SelectedItemIndex
     {

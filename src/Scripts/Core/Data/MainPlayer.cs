@@ -158,7 +158,7 @@ public sealed class MainPlayer : Character
                 if(Slots[2] != null && Slots[2].Get().TwoHanded) return;
             }
         }
-        var slot = 12;
+        var slot = (int)Slot.None;
         for(int i = 0; i < Inventory[id].Get().Slots.Length; i++)
         {
             var index = (int)Inventory[id].Get().Slots[i];
@@ -168,7 +168,7 @@ public sealed class MainPlayer : Character
                 break;
             }
         }
-        if(slot != 12)
+        if(slot != (int)Slot.None)
         {
             Slots[slot] = Inventory[id].Get().CopyInventoryItem();
             RemoveInventoryItem(id);
